@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using ICSharpCode.SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Core;
+
+namespace EvaluateExe
+{
+    public class Zip
+    {
+        /// <summary>
+        /// 将文件夹中的文件压缩为一个ZIP文件
+        /// </summary>
+        /// <param name="ZipFileName">压缩后的文件名</param>
+        /// <param name="directoryPath">要压缩的文件夹</param>
+        /// <returns>bool</returns>
+        public bool CreateZipFile(string ZipFileName, string directoryPath)
+        {
+            try
+            {
+                if (!Directory.Exists(directoryPath))
+                {
+                    return false;
+                }
+                string[] getFiles = Directory.GetFiles(directoryPath);
+                ZipOutputStream opop = new ZipOutputStream(File.Create(ZipFileName));
+                opop.SetLevel(5);
+                foreach (string file in getFiles)
+                {
+                    FileStream getfile = File.OpenRead(file);
+                    byte[] data = new byte[getfile.Length];
+                    getfile.Read(data, 0, data.Length);
+                    string name = file.Substring(directoryPath.Length);
+                    ZipEntry zipen = new ZipEntry(name);
+                    opop.PutNextEntry(zipen);
+                    opop.Write(data, 0, data.Length);
+                }
+                opop.Finish();
+                opop.Close();
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+            return true;
+        }
+
+
+        /// <summary>
+        /// 解压
+        /// </summary>
+        /// <param name="zipfileName">压缩文件名</param>
+        /// <param name="extraPath">解压后路径</param>
+        public void UnZip(string zipfileName, string extraPath)
+        {
+            if (!Directory.Exists(extraPath))
+            {
+                Directory.CreateDirectory(extraPath);
+            }
+            try
+            {
+                ZipEntry entry;
+                ZipInputStream s = new ZipInputStream(File.OpenRead(zipfileName));
+                while ((entry = s.GetNextEntry()) != null)
+                {
+                    string directorName = Path.GetDirectoryName(extraPath);
+                    string fileName = Path.GetFileName(entry.Name);
+                    if (!IsWithin(extraPath, extraPath + entry.Name))
+                    {
+                        throw new ZipException("Entry path is outside the extraction folder: " + entry.Name);
+                    }
+                    if (fileName == String.Empty)  //创建空文件夹
+                    {
+                        Directory.CreateDirectory(extraPath + entry.Name);
+                    }
+                    if (fileName != String.Empty)
+                    {
+                        string tempEntryName = entry.Name;
+                        tempEntryName.Replace("/", "\\");
+                        if (File.Exists(extraPath + tempEntryName))
+                        {
+                            File.Delete(extraPath + tempEntryName);
+                        }
+                        FileStream streamWriter = File.Create(extraPath + tempEntryName);
+                        int size = 8192;
+                        byte[] data = new byte[size];
+                        while (true)
+                        {
+                            size = s.Read(data, 0, data.Length);
+                            if (size > 0)
+                            {
+                                streamWriter.Write(data, 0, size);
+                            }
+                            else break;
+                        }
+                        streamWriter.Close();
+                        streamWriter.Dispose();
+                    }
+                }
+                s.Close();
+                s.Dispose();
+            }
+            catch (ZipException ex)
+            {
+                throw ex;
+            }
+        }
+
+        private static bool IsWithin(string basePath, string targetPath)
+        {
+            string fullBase = Path.GetFullPath(basePath);
+            string fullTarget = Path.GetFullPath(targetPath);
+            return fullTarget.StartsWith(fullBase, StringComparison.OrdinalIgnoreCase);
+        }
+    }
+}
