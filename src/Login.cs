@@ -454,6 +454,8 @@ namespace EvaluateExe
 		{
 			string dir = "";				//如果找到，保存盘符:
 			int flag = 0;					//存储是否找到光盘的信号
+			try
+			{
 			SelectQuery selectQuery = new SelectQuery("Select   *   From   Win32_LogicalDisk");
 
 			ManagementObjectSearcher searcher = new ManagementObjectSearcher(selectQuery);
@@ -470,6 +472,12 @@ namespace EvaluateExe
 					}
 				}
 				Console.WriteLine(disk["name"]);
+			}
+			}
+			catch (Exception)
+			{
+				//无法查询驱动器时，视为没有找到正版光盘
+				flag = 0;
 			}
 			return flag;
 		}
