@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -120,6 +121,37 @@ namespace EvaluateExe.Tests
             if (error != null) throw new Exception(error.Message, error);
         }
 
+        /// <summary>A Login window past its load and disc check, with the given entries, clicked.</summary>
+        public static Login LoginAs(string name, string pwd, bool teacher)
+        {
+            Login login = new Login();
+            login.UserType = 3;
+            Call(login, "ReadGradeNumber");
+            Get<TextBox>(login, "txtUserName").Text = name;
+            Get<TextBox>(login, "txtPwd").Text = pwd;
+            Get<RadioButton>(login, teacher ? "radioButton2" : "radioButton1").Checked = true;
+            Click(login, "btnLogin_Click");
+            return login;
+        }
+
+        /// <summary>The Teacher window of the seed's teacher with two classes, logged in online.</summary>
+        public static Teacher TeacherWindow()
+        {
+            LoginAs("wangli", "wl2026", true);
+            return Open<Teacher>();
+        }
+
+        public static string[] Lines(string file)
+        {
+            return System.IO.File.ReadAllLines(File(file), Encoding.GetEncoding("gb2312"));
+        }
+
+        public static string PlayLog()
+        {
+            Until(() => System.IO.File.Exists(File("play.log")) && System.IO.File.ReadAllText(File("play.log")).EndsWith("\n"), "play.log");
+            return System.IO.File.ReadAllText(File("play.log"));
+        }
+
         /// <summary>Pumps the UI thread's messages until cond holds.</summary>
         public static void Until(Func<bool> cond, string what, int seconds = 30)
         {
@@ -198,16 +230,24 @@ namespace EvaluateExe.Tests
 
         static void Tick(object state)
         {
-            foreach (Form f in App.Forms())
+            Form[] forms = App.Forms();
+            lock (seen) seen.RemoveWhere(f => !forms.Contains(f));
+            foreach (Form f in forms)
             {
                 bool modal;
                 try { modal = !f.IsDisposed && f.IsHandleCreated && f.Visible && f.Modal; }
                 catch (Exception) { continue; }
-                if (!modal) continue;
-                lock (seen) { if (!seen.Add(f)) continue; }
+                lock (seen)
+                {
+                    // A dialog may be shown again: it is answered again.
+                    if (!modal) { seen.Remove(f); continue; }
+                    if (!seen.Add(f)) continue;
+                }
                 App.Try(() => f.BeginInvoke(new Action(() => Handle(f))));
             }
         }
+
+        static bool Log(Form f) { System.IO.File.AppendAllText("/tmp/dlg.log", f.GetType().FullName + " " + f.Text + "\n"); return false; }
 
         static void Handle(Form f)
         {
@@ -220,6 +260,7 @@ namespace EvaluateExe.Tests
                     : buttons == MessageBoxButtons.YesNo || buttons == MessageBoxButtons.YesNoCancel ? DialogResult.No : DialogResult.OK;
                 f.DialogResult = answer;
             }
+            else if (OnDialog != null && Environment.GetEnvironmentVariable("DLGDEBUG") != null && Log(f)) { }
             else if (OnDialog != null)
             {
                 OnDialog(f);

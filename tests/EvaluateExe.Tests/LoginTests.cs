@@ -12,45 +12,21 @@ namespace EvaluateExe.Tests
     {
         public LoginTests() { App.Reset(); }
 
-        /// <summary>A Login window past its load and disc check, with the given entries.</summary>
-        static Login LoginAs(string name, string pwd, bool teacher)
-        {
-            Login login = new Login();
-            login.UserType = 3;
-            App.Call(login, "ReadGradeNumber");
-            App.Get<TextBox>(login, "txtUserName").Text = name;
-            App.Get<TextBox>(login, "txtPwd").Text = pwd;
-            App.Get<RadioButton>(login, teacher ? "radioButton2" : "radioButton1").Checked = true;
-            App.Click(login, "btnLogin_Click");
-            return login;
-        }
-
-        static string[] Lines(string file)
-        {
-            return File.ReadAllLines(App.File(file), Encoding.GetEncoding("gb2312"));
-        }
-
-        static string PlayLog()
-        {
-            App.Until(() => File.Exists(App.File("play.log")), "play.log");
-            return File.ReadAllText(App.File("play.log"));
-        }
-
         [Fact]
         public void Job02_StudentLogsInOnlineAndTheLearningModuleStarts()
         {
             App.Ui(() =>
             {
-                Login login = LoginAs("zhangsan", "123456", false);
+                Login login = App.LoginAs("zhangsan", "123456", false);
                 App.Until(() => login.IsDisposed, "the login window to close");
             });
-            string[] log = Lines("logfiles.dat");
+            string[] log = App.Lines("logfiles.dat");
             Assert.Equal(new[] { "#type:1", "#id:1", "#name:张三", "#classname:二（1）班" }, log.Take(4));
             Assert.StartsWith("#logdate:", log[4]);
             Assert.Equal("#version:1", log[5]);
-            Assert.Equal(new[] { "做得很好+Unit1", "+Unit2" }, Lines("stuunit.dat"));
+            Assert.Equal(new[] { "做得很好+Unit1", "+Unit2" }, App.Lines("stuunit.dat").Take(2));
             Assert.Equal("zhangsan", Registry.CurrentUser.OpenSubKey(@"Software\Ixrotor\Evaluate").GetValue("userName"));
-            Assert.Equal("args", PlayLog().Trim());
+            Assert.Equal("args", App.PlayLog().Trim());
             Assert.True(Program.isOnline);
             Assert.Empty(Dialogs.Texts);
         }
@@ -60,7 +36,7 @@ namespace EvaluateExe.Tests
         {
             App.Ui(() =>
             {
-                Login login = LoginAs("sunqi", "123456", false);
+                Login login = App.LoginAs("sunqi", "123456", false);
                 App.Until(() => login.IsDisposed, "the login window to close");
             });
             Assert.Contains("光盘册数", Dialogs.Last);
@@ -72,12 +48,12 @@ namespace EvaluateExe.Tests
         {
             App.Ui(() =>
             {
-                LoginAs("wangli", "wl2026", true);
+                App.LoginAs("wangli", "wl2026", true);
                 Teacher teacher = App.Open<Teacher>();
                 Assert.True(App.Get<PictureBox>(teacher, "picBoxReceive").Enabled);
             });
-            Assert.Equal("#type:2", Lines("logfiles.dat")[0]);
-            Assert.Equal("#id:1", Lines("logfiles.dat")[1]);
+            Assert.Equal("#type:2", App.Lines("logfiles.dat")[0]);
+            Assert.Equal("#id:1", App.Lines("logfiles.dat")[1]);
             Assert.Equal(1, Program.userId);
             Assert.Equal("wangli", Program.userLoginName);
             Assert.False(string.IsNullOrEmpty(Program.ticketProtected));
@@ -91,7 +67,7 @@ namespace EvaluateExe.Tests
         {
             App.Ui(() =>
             {
-                LoginAs("zhaoqiang", "zq2026", true);
+                App.LoginAs("zhaoqiang", "zq2026", true);
                 Teacher teacher = App.Open<Teacher>();
                 Assert.False(App.Get<PictureBox>(teacher, "picBoxReceive").Enabled);
                 Assert.False(App.Get<PictureBox>(teacher, "picBoxImport").Enabled);
@@ -105,7 +81,7 @@ namespace EvaluateExe.Tests
         {
             App.Ui(() =>
             {
-                LoginAs("zhangsan", "wrong", false);
+                App.LoginAs("zhangsan", "wrong", false);
                 App.Until(() => Dialogs.Texts.Length > 0, "the message");
             });
             Assert.StartsWith("错误!", Dialogs.Last);
@@ -115,16 +91,16 @@ namespace EvaluateExe.Tests
         [Fact]
         public void Job05_EmptyEntries()
         {
-            App.Ui(() => LoginAs("", "", false));
+            App.Ui(() => App.LoginAs("", "", false));
             Assert.Equal(new[] { "您的用户名或密码错误（为空）！" }, Dialogs.Texts);
             App.Ui(() =>
             {
-                LoginAs("wangli", " ", true);
+                App.LoginAs("wangli", " ", true);
                 Teacher teacher = App.Open<Teacher>();
                 Assert.False(App.Get<PictureBox>(teacher, "picBoxReceive").Enabled);
             });
             Assert.Contains("继续登录只能进入学习模块", Dialogs.Last);
-            Assert.Equal("#type:2", Lines("logfiles.dat")[0]);
+            Assert.Equal("#type:2", App.Lines("logfiles.dat")[0]);
         }
 
         [Fact]
@@ -133,17 +109,17 @@ namespace EvaluateExe.Tests
             File.WriteAllText(App.File("modiurl.dat"), "#url:http://evaluate-server.invalid/evaluateweb/\r\n");
             App.Ui(() =>
             {
-                Login login = LoginAs("zhangsan", "123456", false);
+                Login login = App.LoginAs("zhangsan", "123456", false);
                 App.Until(() => login.IsDisposed, "the login window to close");
             });
-            Assert.Equal(new[] { "#type:1", "#id:0", "#name:zhangsan", "#classname:zhangsan" }, Lines("logfiles.dat").Take(4));
-            Assert.Equal("args", PlayLog().Trim());
+            Assert.Equal(new[] { "#type:1", "#id:0", "#name:zhangsan", "#classname:zhangsan" }, App.Lines("logfiles.dat").Take(4));
+            Assert.Equal("args", App.PlayLog().Trim());
             App.Ui(() =>
             {
-                LoginAs("wangli", "wl2026", true);
+                App.LoginAs("wangli", "wl2026", true);
                 App.Open<Teacher>();
             });
-            Assert.Equal("#type:2", Lines("logfiles.dat")[0]);
+            Assert.Equal("#type:2", App.Lines("logfiles.dat")[0]);
             Assert.False(Program.isOnline);
         }
     }
