@@ -227,7 +227,7 @@ namespace EvaluateExe
             {
                 string path,tmpString;
                 string []tmpList;
-                char []splitchars = {'\\'};
+                char []splitchars = {'\\', Path.DirectorySeparatorChar};
                 Zip z = new Zip();
                 string filenamePath = this.GetResultFilePath();
                

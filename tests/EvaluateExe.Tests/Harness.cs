@@ -68,9 +68,10 @@ namespace EvaluateExe.Tests
         {
             foreach (string f in new[] { "logfiles.dat", "stuunit.dat", "viewsingle.dat", "play.log" })
                 System.IO.File.Delete(File(f));
-            foreach (string d in new[] { "xmldata", "userdata", "temp" })
+            foreach (string d in new[] { "xmldata", "userdata", "temp", "import" })
                 if (Directory.Exists(File(d))) Directory.Delete(File(d), true);
             System.IO.File.WriteAllText(File("modiurl.dat"), "#url:http://localhost:18080/evaluateweb/\r\n");
+            System.IO.File.WriteAllText(File("grade.dat"), "#grade:3\r\n");
             Program.userStatus = 0;
             Program.userLoginName = String.Empty;
             Program.isOnline = false;
@@ -139,6 +140,34 @@ namespace EvaluateExe.Tests
         {
             LoginAs("wangli", "wl2026", true);
             return Open<Teacher>();
+        }
+
+        /// <summary>A student's result folder with its record.txt, zipped by the program's Zip.</summary>
+        public static string ResultZip(string name, string record)
+        {
+            string folder = File("import\\" + name + "\\");
+            Directory.CreateDirectory(folder);
+            if (record != null) System.IO.File.WriteAllText(folder + "record.txt", record, Encoding.GetEncoding("gb2312"));
+            else System.IO.File.WriteAllText(folder + "other.txt", "x");
+            string zip = Dir + "\\import\\" + name + ".zip";
+            new Zip().CreateZipFile(zip, folder);
+            return zip;
+        }
+
+        /// <summary>
+        /// The PerUnitInfo window of 二（1）班, Unit 1, opened as a teacher does: log in, receive,
+        /// view. The server has Unit1.zip of 张三's result.
+        /// </summary>
+        public static PerUnitInfo UnitWindow()
+        {
+            new UploadFile().UpFile(ResultZip("Unit1", "#name:张三\r\n#unit:3_Unit 1\r\n"), 1);
+            Teacher teacher = TeacherWindow();
+            Click(teacher, "btnReceive_Click");
+            Until(() => Dialogs.Texts.Length > 0, "the receive");
+            Click(teacher, "btnViewRecord_Click");
+            Click(Open<ViewStudentRecord>(), "btnView_Click");
+            Dialogs.Clear();
+            return Open<PerUnitInfo>();
         }
 
         public static string[] Lines(string file)

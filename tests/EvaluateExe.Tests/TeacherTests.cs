@@ -12,18 +12,6 @@ namespace EvaluateExe.Tests
     {
         public TeacherTests() { App.Reset(); }
 
-        /// <summary>A student's result folder with its record.txt, zipped by the program's Zip.</summary>
-        static string ResultZip(string name, string record)
-        {
-            string folder = App.File("import\\" + name + "\\");
-            Directory.CreateDirectory(folder);
-            if (record != null) File.WriteAllText(folder + "record.txt", record, Encoding.GetEncoding("gb2312"));
-            else File.WriteAllText(folder + "other.txt", "x");
-            string zip = App.Dir + "\\import\\" + name + ".zip";
-            new Zip().CreateZipFile(zip, folder);
-            return zip;
-        }
-
         /// <summary>Answers the open-file dialog with zip, and the search dialog with its first match.</summary>
         static void ChooseFile(Teacher teacher, string zip, bool pickStudent)
         {
@@ -61,7 +49,7 @@ namespace EvaluateExe.Tests
         [Fact]
         public void Job09_ReceiveWritesTheXmlDataAndDownloadsTheZips()
         {
-            string zip = ResultZip("Unit1", "#name:张三\r\n#unit:3_Unit 1\r\n");
+            string zip = App.ResultZip("Unit1", "#name:张三\r\n#unit:3_Unit 1\r\n");
             new UploadFile().UpFile(zip, 1);
             App.Ui(() =>
             {
@@ -103,7 +91,7 @@ namespace EvaluateExe.Tests
         [Fact]
         public void Job10_ImportStoresTheResultItsPartsAndTheZip()
         {
-            string zip = ResultZip("zs", "#name:张三\r\n#unit:3_Unit 3\r\n#score:75\r\n#costtime:15 min\r\n#Ex01:Listening|40|30\r\n#Ex02:Reading|60|45\r\n");
+            string zip = App.ResultZip("zs", "#name:张三\r\n#unit:3_Unit 3\r\n#score:75\r\n#costtime:15 min\r\n#Ex01:Listening|40|30\r\n#Ex02:Reading|60|45\r\n");
             App.Ui(() =>
             {
                 Teacher teacher = App.TeacherWindow();
@@ -123,10 +111,11 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job10_ImportRefusesAZipWithoutRecordAndAFileWithoutAStudent()
+        public void Job10_ImportRefusesAZipWithoutRecordAFileWithoutAStudentAndABadRecord()
         {
-            string noRecord = ResultZip("norecord", null);
-            string nobody = ResultZip("nobody", "#name:没有这个人\r\n#unit:3_Unit 3\r\n");
+            string noRecord = App.ResultZip("norecord", null);
+            string nobody = App.ResultZip("nobody", "#name:没有这个人\r\n#unit:3_Unit 3\r\n");
+            string badUnit = App.ResultZip("badunit", "#name:李四\r\n#unit:Unit 3\r\n#score:75\r\n");
             App.Ui(() =>
             {
                 Teacher teacher = App.TeacherWindow();
@@ -136,10 +125,14 @@ namespace EvaluateExe.Tests
                 ChooseFile(teacher, nobody, false);
                 App.Click(teacher, "btnImportRecord_Click");
                 App.Until(() => Dialogs.Texts.Length > 1, "the message");
+                ChooseFile(teacher, badUnit, true);
+                App.Click(teacher, "btnImportRecord_Click");
+                App.Until(() => Dialogs.Texts.Length > 2, "the message");
             });
             Assert.StartsWith("对不起，压缩文件里不包含本系统的需求文件。", Dialogs.Texts[0]);
             Assert.Equal("没有指定一个正确的学生，数据没有导入!", Dialogs.Texts[1]);
-            Assert.Equal(0, Program.offLineStudentId);
+            Assert.StartsWith("评价系统尝试上传学生记录失败", Dialogs.Texts[2]);
+            Assert.Equal(2, Program.offLineStudentId);
         }
 
         [Fact]
