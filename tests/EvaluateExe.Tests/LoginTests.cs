@@ -55,6 +55,7 @@ namespace EvaluateExe.Tests
             Assert.Equal("#type:2", App.Lines("logfiles.dat")[0]);
             Assert.Equal("#id:1", App.Lines("logfiles.dat")[1]);
             Assert.Equal(1, Program.userId);
+            Assert.True(Program.isOnline);
             Assert.Equal("wangli", Program.userLoginName);
             Assert.False(string.IsNullOrEmpty(Program.ticketProtected));
             TeacherInfoSave tis = new TeacherInfoSave();

@@ -12,18 +12,28 @@ namespace EvaluateExe.Tests
     {
         public TeacherTests() { App.Reset(); }
 
-        /// <summary>Answers the open-file dialog with zip, and the search dialog with its first match.</summary>
-        static void ChooseFile(Teacher teacher, string zip, bool pickStudent)
+        static string searched;
+
+        /// <summary>
+        /// Answers the open-file dialog with zip, the search dialog with its first match (or none),
+        /// and the register dialog with register (or closes it).
+        /// </summary>
+        static void ChooseFile(Teacher teacher, string zip, bool pickStudent, Action<Reg> register = null)
         {
             Dialogs.OnDialog = f =>
             {
                 if (f is SearchStudent)
                 {
+                    searched = App.Get<TextBox>(f, "txtName").Text;
                     App.Click(f, "btnSearch_Click");
                     DataGridView grid = App.Get<DataGridView>(f, "dataGridView1");
                     if (pickStudent) grid.CurrentCell = grid.Rows[0].Cells[0];
                     else grid.CurrentCell = null;
                     App.Click(f, "btnOK_Click");
+                }
+                else if (f is Reg && register != null)
+                {
+                    register((Reg)f);
                 }
                 else if (f is Reg)
                 {
@@ -100,6 +110,7 @@ namespace EvaluateExe.Tests
                 App.Until(() => Dialogs.Texts.Length > 0, "the message");
             });
             Assert.Equal(new[] { "恭喜！数据导入成功" }, Dialogs.Texts);
+            Assert.Equal("张三", searched);
             Assert.Equal(1, Program.offLineStudentId);
             Assert.True(File.Exists(App.File("temp\\zs\\record.txt")));
             DataLayer dl = new DataLayer();
@@ -133,6 +144,35 @@ namespace EvaluateExe.Tests
             Assert.Equal("没有指定一个正确的学生，数据没有导入!", Dialogs.Texts[1]);
             Assert.StartsWith("评价系统尝试上传学生记录失败", Dialogs.Texts[2]);
             Assert.Equal(2, Program.offLineStudentId);
+        }
+
+        [Fact]
+        public void Job10_ImportOfAStudentNotFoundRegistersTheStudentFirst()
+        {
+            string name = "imp" + DateTime.Now.Ticks % 100000000;
+            string zip = App.ResultZip("newkid", "#name:小新\r\n#unit:3_Unit 2\r\n#score:66\r\n#costtime:9\r\n#Ex01:Listening|40|26\r\n");
+            App.Ui(() =>
+            {
+                Teacher teacher = App.TeacherWindow();
+                ChooseFile(teacher, zip, false, reg =>
+                {
+                    App.Until(() => App.Get<PictureBox>(reg, "picBoxFinish").Enabled, "the lists");
+                    Assert.Equal("小新", App.Get<TextBox>(reg, "txtTruename").Text);
+                    App.Get<TextBox>(reg, "txtUsername").Text = name;
+                    App.Get<TextBox>(reg, "txtPwdfirst").Text = "abc123";
+                    App.Get<TextBox>(reg, "txtPwdsecond").Text = "abc123";
+                    App.Get<ComboBox>(reg, "cbBoxGrade").SelectedIndex = 1;
+                    App.Get<DateTimePicker>(reg, "dateTimePicker1").Value = new DateTime(2018, 6, 1);
+                    App.Get<TextBox>(reg, "txtAnswer").Text = "苹果";
+                    App.Click(reg, "btnFinishReg_Click");
+                });
+                App.Click(teacher, "btnImportRecord_Click");
+                App.Until(() => Dialogs.Last.StartsWith("恭喜"), "the import");
+            });
+            DataRow student = new DataLayer().GetLoginInfo(name, "abc123", 1).Tables[0].Rows[0];
+            Assert.Equal(new object[] { "小新", Program.offLineStudentId }, new[] { student["truename"], student["id"] });
+            DataRow result = new DataLayer().GetUnitInfoByTeacherId(1, Program.ticketProtected).Tables[0].Select("studentid=" + student["id"]).Single();
+            Assert.Equal(new object[] { "Unit 2", 66, 40, student["id"] + "\\newkid.zip" }, new[] { "unitname", "score", "total", "filepath" }.Select(c => result[c]));
         }
 
         [Fact]
