@@ -242,14 +242,12 @@ namespace EvaluateExe.Tests
     {
         static readonly List<string> texts = new List<string>();
         static readonly HashSet<Form> seen = new HashSet<Form>();
-        public static Func<string, DialogResult> Answer;
         public static Action<Form> OnDialog;
         static readonly System.Threading.Timer timer = new System.Threading.Timer(Tick, null, 200, 200);
 
         public static void Clear()
         {
             lock (texts) { texts.Clear(); }
-            Answer = null;
             OnDialog = null;
         }
 
@@ -276,8 +274,6 @@ namespace EvaluateExe.Tests
             }
         }
 
-        static bool Log(Form f) { System.IO.File.AppendAllText("/tmp/dlg.log", f.GetType().FullName + " " + f.Text + "\n"); return false; }
-
         static void Handle(Form f)
         {
             if (f.GetType().Name == "MessageBoxForm")
@@ -285,11 +281,8 @@ namespace EvaluateExe.Tests
                 string text = (string)App.Get(f, "msgbox_text");
                 lock (texts) texts.Add(text);
                 MessageBoxButtons buttons = (MessageBoxButtons)App.Get(f, "msgbox_buttons");
-                DialogResult answer = Answer != null ? Answer(text)
-                    : buttons == MessageBoxButtons.YesNo || buttons == MessageBoxButtons.YesNoCancel ? DialogResult.No : DialogResult.OK;
-                f.DialogResult = answer;
+                f.DialogResult = buttons == MessageBoxButtons.YesNo || buttons == MessageBoxButtons.YesNoCancel ? DialogResult.No : DialogResult.OK;
             }
-            else if (OnDialog != null && Environment.GetEnvironmentVariable("DLGDEBUG") != null && Log(f)) { }
             else if (OnDialog != null)
             {
                 OnDialog(f);
