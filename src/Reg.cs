@@ -106,12 +106,12 @@ namespace EvaluateExe
 			cbBoxQues.Enabled = false;
 			picBoxFinish.Enabled = false;
             picBoxFinish.Image = EvaluateLocal.完成h1;
-            // Turning off the cross-thread check lets InitData, which runs on the background
-            // worker, and the ping callback write to controls without an
+            // InitData runs here, on the form's own thread, and starts the ping; turning off the
+            // cross-thread check lets the ping callback write to controls without an
             // InvalidOperationException. Every control is disabled first, so nothing can be edited
             // until ReadyRegister enables the fields.
             System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = false; 
-			backgroundWorker1.RunWorkerAsync();
+			InitData();
 
 		}
         /// <summary>

@@ -594,6 +594,7 @@ namespace EvaluateExe
 					this.openFileDialog1.Filter = "压缩文件|*.zip";
 					this.openFileDialog1.ShowDialog();
 					string filePath1 = this.openFileDialog1.FileName;
+					filePath1 = filePath1.Replace(Path.DirectorySeparatorChar, '\\');
 					// FileName is cleared before the dialog opens, so a cancelled dialog gives an
 					// empty string and returns here.
 					if(filePath1.Length < 2)

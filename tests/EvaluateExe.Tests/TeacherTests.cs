@@ -105,7 +105,8 @@ namespace EvaluateExe.Tests
             App.Ui(() =>
             {
                 Teacher teacher = App.TeacherWindow();
-                ChooseFile(teacher, zip, true);
+                // Mono's open-file dialog returns the path with '/' separators.
+                ChooseFile(teacher, zip.Replace('\\', '/'), true);
                 App.Click(teacher, "btnImportRecord_Click");
                 App.Until(() => Dialogs.Texts.Length > 0, "the message");
             });
