@@ -119,6 +119,9 @@ namespace EvaluateExe.Tests
                 work.Add(run);
             }
             Assert.True(done.WaitOne(TimeSpan.FromSeconds(120)), "the UI thread did not end");
+            // An Application.Exit there posts a quit to the UI thread, which would end the next
+            // dialog shown on it at once: it is taken off before the next test's work.
+            if (alone) work.Add(Application.DoEvents);
             if (error != null) throw new Exception(error.Message, error);
         }
 
