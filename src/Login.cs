@@ -193,6 +193,7 @@ namespace EvaluateExe
 				{
 					RegistryKey regKey = Registry.CurrentUser.CreateSubKey(registyPath);
 					regKey.SetValue("userName", userName);
+					regKey.Close();
 				}
 				catch (Exception)
 				{
@@ -409,11 +410,13 @@ namespace EvaluateExe
 				if (registyKey != null)
 				{
 					this.txtUserName.Text = registyKey.GetValue("userName", "").ToString();
+					registyKey.Close();
 				}
 				usertype = 3;
 				if (registyKeyN != null)
 				{
 					usertype = int.Parse(registyKeyN.GetValue("userType", 3).ToString());
+					registyKeyN.Close();
 					if (usertype == 1)
 					{
 						this.picBoxReg.Visible = true;
@@ -444,7 +447,8 @@ namespace EvaluateExe
 			this.picBoxLogin.Enabled = false;
 			this.picBoxReg.Enabled = false;
 			Form.CheckForIllegalCrossThreadCalls = false;
-			this.backgroundWorker1.RunWorkerAsync();
+			//光盘检查在窗体显示之后、在窗体自己的线程上进行
+			this.BeginInvoke(new MethodInvoker(this.InitData));
 		}
 
 		/// <summary>

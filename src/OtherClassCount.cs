@@ -312,7 +312,10 @@ namespace EvaluateExe
                 }
                 catch (Exception)
                 {
-                    //什么都不做
+                    //不留下上一个学校的成绩
+                    dataGridView1.DataSource = null;
+                    picBoxSave.Image = EvaluateLocal.导出到Excelh1;
+                    picBoxSave.Enabled = false;
                 }
             }
         }

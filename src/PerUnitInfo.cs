@@ -529,12 +529,13 @@ namespace EvaluateExe
                 _unitclassid = teacherinfo.unitclassid;
 
                 // Splits on single spaces only, so "Unit 1" gives "1". A name with no second word,
-                // or a non-numeric one, throws and the exception is rethrown to the caller.
+                // or a non-numeric one, leaves unitIndexStr unset.
                 char[] charWord = " ".ToCharArray();
                 string[] deString;
                 deString = _unitname.Split(charWord);
-                //因为如果是考试,就没有考试编号，所以会报错
-                if (int.Parse(deString[1]) > 0)
+                //如果是考试,就没有考试编号
+                int unitIndex;
+                if (deString.Length > 1 && int.TryParse(deString[1], out unitIndex) && unitIndex > 0)
                 {
                     unitIndexStr = deString[1];
                 }
@@ -635,8 +636,7 @@ namespace EvaluateExe
             try
             {
                 // Loads the ids and names again from a fresh TeacherInfoSave, so _unitclassid used
-                // in the filter below comes from ts, not from the constructor argument. A parse
-                // failure here lands in the catch that shows the read error.
+                // in the filter below comes from ts, not from the constructor argument.
                 GetTeacherInfo(ts);
                 lblWhichClass.Text = ts.classname; ;
                 lblWhichUnit.Text = ts.unitname;
@@ -779,7 +779,8 @@ namespace EvaluateExe
                     {
                         // viewsingle.dat must be written before play.exe starts. A false result
                         // means there is nothing to replay.
-                        bool ok = WriteInfoIntoFile(e.RowIndex);
+                        // The grid may be sorted: the row is found in selectTable through the row it shows.
+                        bool ok = WriteInfoIntoFile(selectTable.Rows.IndexOf(((DataRowView)dataGridView1.Rows[e.RowIndex].DataBoundItem).Row));
                         if(!ok)return;
                         //结束已经在运行的play进程
                         System.Diagnostics.Process[] allProcess = System.Diagnostics.Process.GetProcesses();
@@ -800,6 +801,7 @@ namespace EvaluateExe
             }
             catch (System.Exception)
             {
+                MessageBox.Show(this, "读取数据时出错", EvaluateLocal.productName);
             }
         }
 

@@ -106,10 +106,9 @@ namespace EvaluateExe
 			cbBoxQues.Enabled = false;
 			picBoxFinish.Enabled = false;
             picBoxFinish.Image = EvaluateLocal.完成h1;
-            // InitData runs here, on the form's own thread, and starts the ping; turning off the
-            // cross-thread check lets the ping callback write to controls without an
-            // InvalidOperationException. Every control is disabled first, so nothing can be edited
-            // until ReadyRegister enables the fields.
+            // InitData runs here, on the form's own thread, and starts the ping, whose callback
+            // ReadyRegister comes back on this thread too. Every control is disabled first, so
+            // nothing can be edited until ReadyRegister enables the fields.
             System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = false; 
 			InitData();
 
@@ -365,6 +364,10 @@ namespace EvaluateExe
 			}
 			catch(Exception)
 			{
+				// No school list of another area stays to be submitted with this one.
+				cbBoxSchool.DataSource = null;
+				cbBoxGrade.DataSource = null;
+				cbBoxClass.DataSource = null;
 			}
 		}
 
@@ -550,11 +553,12 @@ namespace EvaluateExe
                     }
 				}
 				// The form is disposed whether the confirmation was OK or Cancel. Any exception is
-				// swallowed and leaves the form open.
+				// shown and leaves the form open.
 				this.Dispose(true);
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				MessageBox.Show(this, "注册失败，请重试。\n" + ex.Message, EvaluateLocal.productName);
 			}
 		}
 
@@ -625,7 +629,15 @@ namespace EvaluateExe
 				// The name is cleaned before the check, so the name that is checked is the one
 				// later submitted.
 				this.txtUsername.Text = CleanInput(tmp);
-				returnCount = CheckUserNameExists();
+				try
+				{
+					returnCount = CheckUserNameExists();
+				}
+				catch (Exception ex)
+				{
+					MessageBox.Show(this, "无法连接到服务器\n" + ex.Message, EvaluateLocal.productName);
+					return;
+				}
 				if (returnCount < 0)
 				{
 					lblError.Text="*";

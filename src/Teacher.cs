@@ -344,8 +344,8 @@ namespace EvaluateExe
 				ds = new DataSet();
 				dl = new DataLayer();
 				ds = dl.Open(savePath + offLineClassFile);
-				//判断是否是刚才下载下来的文件,方法：用户名是否一致
-				if(ds.Tables[0].Rows[0]["userName"].ToString() != Program.userLoginName)
+				//判断是否是刚才下载下来的文件,方法：用户名是否一致（没有班级的文件不算收取过）
+				if(ds.Tables[0].Rows.Count == 0 || ds.Tables[0].Rows[0]["userName"].ToString() != Program.userLoginName)
 				{
 					MessageBox.Show  (this,"您还没有收取任何数据，请点击收取最新学生记录。",EvaluateLocal.productName);
 					return;
@@ -430,6 +430,10 @@ namespace EvaluateExe
 					MessageBox.Show(this,"已成功收取您所有学生的记录，您现在可以查看学生最新的成绩与分析！",EvaluateLocal.productName);
 
 				}
+				catch(System.Net.WebException)
+				{
+					// SaveXmlData has already said that the server can't be reached.
+				}
 				catch(Exception)
 				{
 					MessageBox.Show(this,"没有相关数据",EvaluateLocal.productName);
@@ -510,6 +514,7 @@ namespace EvaluateExe
 			catch(System.Net.WebException)
 			{
               MessageBox.Show(this, "无法连接服务器，请稍后重试", EvaluateLocal.productName);
+              throw;
 			}
 
 		
@@ -565,8 +570,8 @@ namespace EvaluateExe
             }
             catch (Exception ex)
 			{
-				// Rethrowing stops the unit loop at the first failing row. Only WebException is
-				// handled in SaveXmlData; any other exception reaches PingSuccessReceive.
+				// Rethrowing stops the unit loop at the first failing row. SaveXmlData shows its own
+				// message for a WebException; every exception then reaches PingSuccessReceive.
 				throw(ex);
 			}
 			return i;
@@ -635,6 +640,7 @@ namespace EvaluateExe
 					{
 						Reg r = new Reg(2) ;
 						r.ShowDialog() ;
+						r.Dispose() ;
 						num = Program.offLineStudentId;
 					}
 					// Only a positive student id leads to an upload.

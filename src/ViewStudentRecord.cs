@@ -44,7 +44,6 @@ namespace EvaluateExe
 
         private void ViewStudentRecord_Load(object sender, EventArgs e)
         {
-            ReadGradeNumber();
             ds = new DataSet();
             dl = new DataLayer();
             ds = dl.Open(savePath + offLineClassFile);
@@ -56,9 +55,11 @@ namespace EvaluateExe
             int gradeNumber = 0;
             try
             {
+                ReadGradeNumber();
                 for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
                 {
                     row = new string[] { "", "" };
+                    gradeNumber = 0;
                     string curClassObject = ds.Tables[0].Rows[i]["schoolname"].ToString();
                     curClassObject = curClassObject + ">" + ds.Tables[0].Rows[i]["gradename"].ToString();
                     curClassObject = curClassObject + ">" + ds.Tables[0].Rows[i]["classname"].ToString();
@@ -113,12 +114,15 @@ namespace EvaluateExe
             }
             catch (Exception)
             {
+                picBoxView.Image = EvaluateLocal.chakanbtnimgh1;
+                picBoxView.Enabled = false;
+                MessageBox.Show(this, "读取数据时出错", EvaluateLocal.productName);
             }
         }
 
         /// <summary>
         /// Reads the "#grade" line of grade.dat and parses the text after ":". Load calls this
-        /// before its try block, so a parse failure here is not caught there.
+        /// inside its try block, so a missing file or a parse failure there shows the read error.
         /// </summary>
         private void ReadGradeNumber()
         {
@@ -226,6 +230,9 @@ namespace EvaluateExe
             }
             catch (Exception)
             {
+                this.cbBoxUnitName.DataSource = null;
+                picBoxView.Image = EvaluateLocal.chakanbtnimgh1;
+                picBoxView.Enabled = false;
             }
         }
 

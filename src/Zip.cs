@@ -22,20 +22,23 @@ namespace EvaluateExe
                     return false;
                 }
                 string[] getFiles = Directory.GetFiles(directoryPath);
-                ZipOutputStream opop = new ZipOutputStream(File.Create(ZipFileName));
-                opop.SetLevel(5);
-                foreach (string file in getFiles)
+                using (ZipOutputStream opop = new ZipOutputStream(File.Create(ZipFileName)))
                 {
-                    FileStream getfile = File.OpenRead(file);
-                    byte[] data = new byte[getfile.Length];
-                    getfile.Read(data, 0, data.Length);
-                    string name = file.Substring(directoryPath.Length);
-                    ZipEntry zipen = new ZipEntry(name);
-                    opop.PutNextEntry(zipen);
-                    opop.Write(data, 0, data.Length);
+                    opop.SetLevel(5);
+                    foreach (string file in getFiles)
+                    {
+                        FileStream getfile = File.OpenRead(file);
+                        byte[] data = new byte[getfile.Length];
+                        getfile.Read(data, 0, data.Length);
+                        getfile.Close();
+                        string name = file.Substring(directoryPath.Length);
+                        ZipEntry zipen = new ZipEntry(name);
+                        opop.PutNextEntry(zipen);
+                        opop.Write(data, 0, data.Length);
+                    }
+                    opop.Finish();
+                    opop.Close();
                 }
-                opop.Finish();
-                opop.Close();
             }
             catch (Exception ex)
             {
@@ -59,45 +62,51 @@ namespace EvaluateExe
             try
             {
                 ZipEntry entry;
-                ZipInputStream s = new ZipInputStream(File.OpenRead(zipfileName));
-                while ((entry = s.GetNextEntry()) != null)
+                using (ZipInputStream s = new ZipInputStream(File.OpenRead(zipfileName)))
                 {
-                    string directorName = Path.GetDirectoryName(extraPath);
-                    string fileName = Path.GetFileName(entry.Name);
-                    if (!IsWithin(extraPath, extraPath + entry.Name))
+                    while ((entry = s.GetNextEntry()) != null)
                     {
-                        throw new ZipException("Entry path is outside the extraction folder: " + entry.Name);
-                    }
-                    if (fileName == String.Empty)  //创建空文件夹
-                    {
-                        Directory.CreateDirectory(extraPath + entry.Name);
-                    }
-                    if (fileName != String.Empty)
-                    {
-                        string tempEntryName = entry.Name;
-                        tempEntryName.Replace("/", "\\");
-                        if (File.Exists(extraPath + tempEntryName))
+                        string directorName = Path.GetDirectoryName(extraPath);
+                        string fileName = Path.GetFileName(entry.Name);
+                        if (!IsWithin(extraPath, extraPath + entry.Name))
                         {
-                            File.Delete(extraPath + tempEntryName);
+                            throw new ZipException("Entry path is outside the extraction folder: " + entry.Name);
                         }
-                        FileStream streamWriter = File.Create(extraPath + tempEntryName);
-                        int size = 8192;
-                        byte[] data = new byte[size];
-                        while (true)
+                        if (fileName == String.Empty)  //创建空文件夹
                         {
-                            size = s.Read(data, 0, data.Length);
-                            if (size > 0)
+                            Directory.CreateDirectory(extraPath + entry.Name);
+                        }
+                        if (fileName != String.Empty)
+                        {
+                            string tempEntryName = entry.Name;
+                            tempEntryName.Replace("/", "\\");
+                            if (File.Exists(extraPath + tempEntryName))
                             {
-                                streamWriter.Write(data, 0, size);
+                                File.Delete(extraPath + tempEntryName);
                             }
-                            else break;
+                            //压缩包里没有单独的文件夹条目时，先建好文件所在的文件夹
+                            Directory.CreateDirectory(Path.GetDirectoryName(extraPath + tempEntryName));
+                            using (FileStream streamWriter = File.Create(extraPath + tempEntryName))
+                            {
+                                int size = 8192;
+                                byte[] data = new byte[size];
+                                while (true)
+                                {
+                                    size = s.Read(data, 0, data.Length);
+                                    if (size > 0)
+                                    {
+                                        streamWriter.Write(data, 0, size);
+                                    }
+                                    else break;
+                                }
+                                streamWriter.Close();
+                                streamWriter.Dispose();
+                            }
                         }
-                        streamWriter.Close();
-                        streamWriter.Dispose();
                     }
+                    s.Close();
+                    s.Dispose();
                 }
-                s.Close();
-                s.Dispose();
             }
             catch (ZipException ex)
             {
@@ -107,7 +116,9 @@ namespace EvaluateExe
 
         private static bool IsWithin(string basePath, string targetPath)
         {
-            string fullBase = Path.GetFullPath(basePath);
+            // The folder's name ends with a separator, so a sibling folder whose name starts
+            // with it ("temp\\tom2" beside "temp\\tom") is not taken for it.
+            string fullBase = Path.GetFullPath(basePath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
             string fullTarget = Path.GetFullPath(targetPath);
             return fullTarget.StartsWith(fullBase, StringComparison.OrdinalIgnoreCase);
         }

@@ -34,9 +34,6 @@ namespace EvaluateExe.Tests
             {
                 mono_runtime_set_main_args(1, new[] { Path.Combine(Dir, "EvaluateExe.exe") });
             }
-            // Mono's test host reads settings from its own .config: take the program's.
-            foreach (XElement setting in XDocument.Load(File("EvaluateExe.exe.config")).Descendants("setting"))
-                Properties.Settings.Default[(string)setting.Attribute("name")] = setting.Element("value").Value;
             Application.ThreadException += (s, e) => Error = e.Exception;
             // The loop touches nothing static of this type: it may not wait for this initializer.
             BlockingCollection<Action> queue = work;
@@ -63,9 +60,20 @@ namespace EvaluateExe.Tests
 
         public static string File(string name) { return Path.Combine(Dir, name); }
 
+        /// <summary>
+        /// Points the web services at the stand-in server, as the program's settings do (Mono's
+        /// test host reads settings from its own .config), or, down, at a port where nothing answers.
+        /// </summary>
+        public static void Server(bool up)
+        {
+            foreach (XElement setting in XDocument.Load(File("EvaluateExe.exe.config")).Descendants("setting"))
+                Properties.Settings.Default[(string)setting.Attribute("name")] = up ? setting.Element("value").Value : "http://localhost:1/evaluateweb/down.asmx";
+        }
+
         /// <summary>The program's folder as a new copy has it, and the program's state at start.</summary>
         public static void Reset()
         {
+            Server(true);
             foreach (string f in new[] { "logfiles.dat", "stuunit.dat", "viewsingle.dat", "play.log" })
                 System.IO.File.Delete(File(f));
             foreach (string d in new[] { "xmldata", "userdata", "temp", "import" })

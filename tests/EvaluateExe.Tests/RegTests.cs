@@ -60,6 +60,11 @@ namespace EvaluateExe.Tests
             App.Get<ComboBox>(reg, "cbBoxQues").Text = "你最喜欢吃什么？";
             Assert.Equal("请填写密码保护问题的答案", finishClick());
             App.Get<TextBox>(reg, "txtAnswer").Text = "苹果";
+            App.Server(false);
+            App.Call(reg, "txtUsername_Leave", reg, EventArgs.Empty);
+            Assert.StartsWith("无法连接到服务器", Dialogs.Last);
+            Assert.StartsWith("注册失败", finishClick());
+            App.Server(true);
             Assert.StartsWith("请核对您的注册信息是否正确", finishClick());
             Assert.True(reg.IsDisposed);
         }

@@ -47,7 +47,13 @@ namespace EvaluateExe.Tests
                 Assert.Equal(new object[] { "张三", "李四" }, Column(grid, 1));
                 Assert.Equal(new object[] { 85, 70 }, Column(grid, 3));
                 Assert.Equal("77 分", App.Get<TextBox>(unit, "txtAverage").Text);
+                // A unit whose name has no number, such as an exam, shows its results too.
+                new TeacherInfoSave().unitname = "期末考试";
+                PerUnitInfo exam = new PerUnitInfo();
+                exam.Show();
+                Assert.Equal(2, App.Get<DataGridView>(exam, "dataGridView1").RowCount);
             });
+            Assert.Empty(Dialogs.Texts);
         }
 
         [Fact]
@@ -84,10 +90,13 @@ namespace EvaluateExe.Tests
             App.Ui(() =>
             {
                 PerUnitInfo unit = App.UnitWindow();
-                ClickCell(unit, 6, 0);
+                DataGridView grid = App.Get<DataGridView>(unit, "dataGridView1");
+                grid.Sort(grid.Columns[3], System.ComponentModel.ListSortDirection.Ascending);
+                Assert.Equal(new object[] { "李四", "张三" }, Column(grid, 1));
+                ClickCell(unit, 6, 1);
                 Assert.Equal("args #unit:1 #filepath:userdata\\1\\Unit1\\", App.PlayLog().Trim());
                 Assert.True(File.Exists(App.File("userdata\\1\\Unit1\\record.txt")));
-                ClickCell(unit, 6, 1);
+                ClickCell(unit, 6, 0);
                 Assert.Equal("文件损坏，请重新下载", Dialogs.Last);
             });
             Assert.Equal(new[] { "#unit:1", "#filepath:userdata\\1\\Unit1\\" }, App.Lines("viewsingle.dat"));

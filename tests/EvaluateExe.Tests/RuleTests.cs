@@ -61,6 +61,11 @@ namespace EvaluateExe.Tests
                 ViewStudentRecord view = App.Open<ViewStudentRecord>();
                 Assert.Equal("抱歉，数据显示还没有您所教本年级的班级成绩。", App.Get<Label>(view, "lblMessage").Text);
                 Assert.False(App.Get<PictureBox>(view, "picBoxView").Enabled);
+                App.Click(view, "btnReturn_Click");
+                File.WriteAllText(App.File("grade.dat"), "#grade:三\r\n");
+                App.Click(App.Open<Teacher>(), "btnViewRecord_Click");
+                Assert.Equal("读取数据时出错", Dialogs.Last);
+                Assert.False(App.Get<PictureBox>(App.Open<ViewStudentRecord>(), "picBoxView").Enabled);
             });
         }
 

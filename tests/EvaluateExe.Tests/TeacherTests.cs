@@ -82,7 +82,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job09_ReceiveWithoutResultsSaysThereIsNoData()
+        public void Job09_ReceiveWithoutResultsOrWithoutTheServerSaysSo()
         {
             Program.ticketProtected = new DataLayer().Login("zhaoqiang", "zq2026", 2);
             Program.userId = 2;
@@ -94,14 +94,27 @@ namespace EvaluateExe.Tests
                 teacher.Show();
                 App.Click(teacher, "btnReceive_Click");
                 App.Until(() => Dialogs.Texts.Length > 0, "the message");
+                // The class file of a teacher without a class holds no row: nothing was received.
+                App.Click(teacher, "btnViewRecord_Click");
+                App.Until(() => Dialogs.Texts.Length > 1, "the message");
+                App.Server(false);
+                App.Click(teacher, "btnReceive_Click");
+                App.Until(() => Dialogs.Texts.Length > 2, "the message");
             });
-            Assert.Equal(new[] { "没有相关数据" }, Dialogs.Texts);
+            Assert.Equal(new[] { "没有相关数据", "您还没有收取任何数据，请点击收取最新学生记录。", "无法连接服务器，请稍后重试" }, Dialogs.Texts);
         }
 
         [Fact]
         public void Job10_ImportStoresTheResultItsPartsAndTheZip()
         {
             string zip = App.ResultZip("zs", "#name:张三\r\n#unit:3_Unit 3\r\n#score:75\r\n#costtime:15 min\r\n#Ex01:Listening|40|30\r\n#Ex02:Reading|60|45\r\n");
+            // A file in a subfolder, with no entry of its own for the folder.
+            using (ICSharpCode.SharpZipLib.Zip.ZipFile z = new ICSharpCode.SharpZipLib.Zip.ZipFile(zip))
+            {
+                z.BeginUpdate();
+                z.Add(App.File("import\\zs\\record.txt"), "sound/1.txt");
+                z.CommitUpdate();
+            }
             App.Ui(() =>
             {
                 Teacher teacher = App.TeacherWindow();
@@ -114,6 +127,7 @@ namespace EvaluateExe.Tests
             Assert.Equal("张三", searched);
             Assert.Equal(1, Program.offLineStudentId);
             Assert.True(File.Exists(App.File("temp\\zs\\record.txt")));
+            Assert.True(File.Exists(App.File("temp\\zs\\sound\\1.txt")));
             DataLayer dl = new DataLayer();
             DataRow result = dl.GetUnitInfoByTeacherId(1, Program.ticketProtected).Tables[0].Select(@"filepath='1\zs.zip'").Last();
             Assert.Equal(new object[] { "张三", "Unit 3", 75, 15, 100, 3 }, new[] { "truename", "unitname", "score", "costtime", "total", "grade" }.Select(c => result[c]));
