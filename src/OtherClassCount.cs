@@ -46,10 +46,10 @@ namespace EvaluateExe
         private Label lblmessage;
         private PictureBox pictureBox1;
         private ComboBox cbBoxSchoolList;
-        private DataGridViewTextBoxColumn classname;
-        private DataGridViewTextBoxColumn studentname;
-        private DataGridViewTextBoxColumn costtime;
-        private DataGridViewTextBoxColumn score;
+        private DataGridViewTextBoxColumn schoolnameColumn;
+        private DataGridViewTextBoxColumn classnameColumn;
+        private DataGridViewTextBoxColumn unitnameColumn;
+        private DataGridViewTextBoxColumn averageColumn;
         private Label label1;
         private PictureBox picBoxExit;
         private PictureBox picBoxSave;
@@ -353,10 +353,10 @@ namespace EvaluateExe
             DataGridViewCellStyle dataGridViewCellStyle1 = new DataGridViewCellStyle();
             DataGridViewCellStyle dataGridViewCellStyle2 = new DataGridViewCellStyle();
             this.dataGridView1 = new DataGridView();
-            this.classname = new DataGridViewTextBoxColumn();
-            this.studentname = new DataGridViewTextBoxColumn();
-            this.costtime = new DataGridViewTextBoxColumn();
-            this.score = new DataGridViewTextBoxColumn();
+            this.schoolnameColumn = new DataGridViewTextBoxColumn();
+            this.classnameColumn = new DataGridViewTextBoxColumn();
+            this.unitnameColumn = new DataGridViewTextBoxColumn();
+            this.averageColumn = new DataGridViewTextBoxColumn();
             this.lblmessage = new Label();
             this.pictureBox1 = new PictureBox();
             this.cbBoxSchoolList = new ComboBox();
@@ -389,10 +389,10 @@ namespace EvaluateExe
             this.dataGridView1.ColumnHeadersDefaultCellStyle = dataGridViewCellStyle2;
             this.dataGridView1.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dataGridView1.Columns.AddRange(new DataGridViewColumn[] {
-            this.classname,
-            this.studentname,
-            this.costtime,
-            this.score});
+            this.schoolnameColumn,
+            this.classnameColumn,
+            this.unitnameColumn,
+            this.averageColumn});
             this.dataGridView1.Location = new Point(118, 225);
             this.dataGridView1.Name = "dataGridView1";
             this.dataGridView1.ReadOnly = true;
@@ -400,35 +400,35 @@ namespace EvaluateExe
             this.dataGridView1.Size = new Size(564, 283);
             this.dataGridView1.TabIndex = 0;
             // 
-            // classname
+            // schoolnameColumn
             // 
-            this.classname.DataPropertyName = "schoolname";
-            this.classname.HeaderText = "学 校";
-            this.classname.Name = "classname";
-            this.classname.ReadOnly = true;
-            this.classname.Width = 150;
+            this.schoolnameColumn.DataPropertyName = "schoolname";
+            this.schoolnameColumn.HeaderText = "学 校";
+            this.schoolnameColumn.Name = "schoolnameColumn";
+            this.schoolnameColumn.ReadOnly = true;
+            this.schoolnameColumn.Width = 150;
             // 
-            // studentname
+            // classnameColumn
             // 
-            this.studentname.DataPropertyName = "classname";
-            this.studentname.HeaderText = "班 级";
-            this.studentname.Name = "studentname";
-            this.studentname.ReadOnly = true;
+            this.classnameColumn.DataPropertyName = "classname";
+            this.classnameColumn.HeaderText = "班 级";
+            this.classnameColumn.Name = "classnameColumn";
+            this.classnameColumn.ReadOnly = true;
             // 
-            // costtime
+            // unitnameColumn
             // 
-            this.costtime.DataPropertyName = "unitname";
-            this.costtime.HeaderText = "单 元";
-            this.costtime.Name = "costtime";
-            this.costtime.ReadOnly = true;
-            this.costtime.Width = 170;
+            this.unitnameColumn.DataPropertyName = "unitname";
+            this.unitnameColumn.HeaderText = "单 元";
+            this.unitnameColumn.Name = "unitnameColumn";
+            this.unitnameColumn.ReadOnly = true;
+            this.unitnameColumn.Width = 170;
             // 
-            // score
+            // averageColumn
             // 
-            this.score.DataPropertyName = "average";
-            this.score.HeaderText = "平均分";
-            this.score.Name = "score";
-            this.score.ReadOnly = true;
+            this.averageColumn.DataPropertyName = "average";
+            this.averageColumn.HeaderText = "平均分";
+            this.averageColumn.Name = "averageColumn";
+            this.averageColumn.ReadOnly = true;
             // 
             // lblmessage
             // 

@@ -16,9 +16,9 @@ namespace EvaluateExe
         private System.Windows.Forms.DataGridView dataGridView1;
         private System.Windows.Forms.Label lblClassInfo;
         private System.Windows.Forms.PictureBox pictureBox1;
-        private System.Windows.Forms.DataGridViewTextBoxColumn classname;
-        private System.Windows.Forms.DataGridViewTextBoxColumn studentname;
-        private System.Windows.Forms.DataGridViewTextBoxColumn costtime;
+        private System.Windows.Forms.DataGridViewTextBoxColumn subjectname;
+        private System.Windows.Forms.DataGridViewTextBoxColumn total;
+        private System.Windows.Forms.DataGridViewTextBoxColumn score;
         private System.Windows.Forms.DataGridViewTextBoxColumn rate;
         private System.Windows.Forms.PictureBox picBoxExit;
         private System.Windows.Forms.PictureBox picBoxSave;
@@ -38,9 +38,9 @@ namespace EvaluateExe
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
             this.dataGridView1 = new System.Windows.Forms.DataGridView();
-            this.classname = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.studentname = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.costtime = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.subjectname = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.total = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.score = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.rate = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.lblClassInfo = new System.Windows.Forms.Label();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
@@ -72,9 +72,9 @@ namespace EvaluateExe
             this.dataGridView1.ColumnHeadersDefaultCellStyle = dataGridViewCellStyle2;
             this.dataGridView1.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dataGridView1.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
-            this.classname,
-            this.studentname,
-            this.costtime,
+            this.subjectname,
+            this.total,
+            this.score,
             this.rate});
             this.dataGridView1.Location = new System.Drawing.Point(141, 227);
             this.dataGridView1.Name = "dataGridView1";
@@ -83,26 +83,26 @@ namespace EvaluateExe
             this.dataGridView1.Size = new System.Drawing.Size(444, 300);
             this.dataGridView1.TabIndex = 0;
             // 
-            // classname
+            // subjectname
             // 
-            this.classname.DataPropertyName = "subjectname";
-            this.classname.HeaderText = "Part名称";
-            this.classname.Name = "classname";
-            this.classname.ReadOnly = true;
+            this.subjectname.DataPropertyName = "subjectname";
+            this.subjectname.HeaderText = "Part名称";
+            this.subjectname.Name = "subjectname";
+            this.subjectname.ReadOnly = true;
             // 
-            // studentname
+            // total
             // 
-            this.studentname.DataPropertyName = "total";
-            this.studentname.HeaderText = "当前题分数";
-            this.studentname.Name = "studentname";
-            this.studentname.ReadOnly = true;
+            this.total.DataPropertyName = "total";
+            this.total.HeaderText = "当前题分数";
+            this.total.Name = "total";
+            this.total.ReadOnly = true;
             // 
-            // costtime
+            // score
             // 
-            this.costtime.DataPropertyName = "score";
-            this.costtime.HeaderText = "平均得分";
-            this.costtime.Name = "costtime";
-            this.costtime.ReadOnly = true;
+            this.score.DataPropertyName = "score";
+            this.score.HeaderText = "平均得分";
+            this.score.Name = "score";
+            this.score.ReadOnly = true;
             // 
             // rate
             // 

@@ -22,18 +22,18 @@ namespace EvaluateExe
         private Panel panel1;
         private TextBox txtEvaluate;
         private DataGridViewTextBoxColumn id;
-        private DataGridViewTextBoxColumn bstudentname;
+        private DataGridViewTextBoxColumn truename;
         private DataGridViewTextBoxColumn costtime;
-        private DataGridViewTextBoxColumn dscore;
+        private DataGridViewTextBoxColumn score;
 
         /// <summary>
         /// Stays 0 until a 评 价 button is clicked.
         /// </summary>
         private int selectedId = 0;
         private int _teacherId;
-        private DataGridViewTextBoxColumn emodifydate;
-        private DataGridViewButtonColumn fColumn1;
-        private DataGridViewButtonColumn gColumn2;
+        private DataGridViewTextBoxColumn modifydate;
+        private DataGridViewButtonColumn evaluateColumn;
+        private DataGridViewButtonColumn viewColumn;
         private Label label2;
         private Label lblWhichUnit;
         private PictureBox pictureBox1;
@@ -100,12 +100,12 @@ namespace EvaluateExe
             DataGridViewCellStyle dataGridViewCellStyle2 = new DataGridViewCellStyle();
             this.dataGridView1 = new DataGridView();
             this.id = new DataGridViewTextBoxColumn();
-            this.bstudentname = new DataGridViewTextBoxColumn();
+            this.truename = new DataGridViewTextBoxColumn();
             this.costtime = new DataGridViewTextBoxColumn();
-            this.dscore = new DataGridViewTextBoxColumn();
-            this.emodifydate = new DataGridViewTextBoxColumn();
-            this.fColumn1 = new DataGridViewButtonColumn();
-            this.gColumn2 = new DataGridViewButtonColumn();
+            this.score = new DataGridViewTextBoxColumn();
+            this.modifydate = new DataGridViewTextBoxColumn();
+            this.evaluateColumn = new DataGridViewButtonColumn();
+            this.viewColumn = new DataGridViewButtonColumn();
             this.label1 = new Label();
             this.txtAverage = new TextBox();
             this.panel1 = new Panel();
@@ -158,12 +158,12 @@ namespace EvaluateExe
             this.dataGridView1.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dataGridView1.Columns.AddRange(new DataGridViewColumn[] {
             this.id,
-            this.bstudentname,
+            this.truename,
             this.costtime,
-            this.dscore,
-            this.emodifydate,
-            this.fColumn1,
-            this.gColumn2});
+            this.score,
+            this.modifydate,
+            this.evaluateColumn,
+            this.viewColumn});
             this.dataGridView1.Location = new Point(29, 209);
             this.dataGridView1.Name = "dataGridView1";
             this.dataGridView1.ReadOnly = true;
@@ -182,12 +182,12 @@ namespace EvaluateExe
             this.id.ReadOnly = true;
             this.id.Width = 60;
             // 
-            // bstudentname
+            // truename
             // 
-            this.bstudentname.DataPropertyName = "truename";
-            this.bstudentname.HeaderText = "姓 名";
-            this.bstudentname.Name = "bstudentname";
-            this.bstudentname.ReadOnly = true;
+            this.truename.DataPropertyName = "truename";
+            this.truename.HeaderText = "姓 名";
+            this.truename.Name = "truename";
+            this.truename.ReadOnly = true;
             // 
             // costtime
             // 
@@ -197,39 +197,39 @@ namespace EvaluateExe
             this.costtime.ReadOnly = true;
             this.costtime.Width = 140;
             // 
-            // dscore
+            // score
             // 
-            this.dscore.DataPropertyName = "score";
-            this.dscore.HeaderText = "得 分";
-            this.dscore.Name = "dscore";
-            this.dscore.ReadOnly = true;
+            this.score.DataPropertyName = "score";
+            this.score.HeaderText = "得 分";
+            this.score.Name = "score";
+            this.score.ReadOnly = true;
             // 
-            // emodifydate
+            // modifydate
             // 
-            this.emodifydate.DataPropertyName = "modifydate";
-            this.emodifydate.HeaderText = "交卷日期";
-            this.emodifydate.Name = "emodifydate";
-            this.emodifydate.ReadOnly = true;
+            this.modifydate.DataPropertyName = "modifydate";
+            this.modifydate.HeaderText = "交卷日期";
+            this.modifydate.Name = "modifydate";
+            this.modifydate.ReadOnly = true;
             // 
-            // fColumn1
+            // evaluateColumn
             // 
-            this.fColumn1.FlatStyle = FlatStyle.Flat;
-            this.fColumn1.HeaderText = "";
-            this.fColumn1.Name = "fColumn1";
-            this.fColumn1.ReadOnly = true;
-            this.fColumn1.Resizable = DataGridViewTriState.True;
-            this.fColumn1.Text = "评 价";
-            this.fColumn1.UseColumnTextForButtonValue = true;
+            this.evaluateColumn.FlatStyle = FlatStyle.Flat;
+            this.evaluateColumn.HeaderText = "";
+            this.evaluateColumn.Name = "evaluateColumn";
+            this.evaluateColumn.ReadOnly = true;
+            this.evaluateColumn.Resizable = DataGridViewTriState.True;
+            this.evaluateColumn.Text = "评 价";
+            this.evaluateColumn.UseColumnTextForButtonValue = true;
             // 
-            // gColumn2
+            // viewColumn
             // 
-            this.gColumn2.FillWeight = 60F;
-            this.gColumn2.FlatStyle = FlatStyle.Flat;
-            this.gColumn2.HeaderText = "";
-            this.gColumn2.Name = "gColumn2";
-            this.gColumn2.ReadOnly = true;
-            this.gColumn2.Text = "查 看";
-            this.gColumn2.UseColumnTextForButtonValue = true;
+            this.viewColumn.FillWeight = 60F;
+            this.viewColumn.FlatStyle = FlatStyle.Flat;
+            this.viewColumn.HeaderText = "";
+            this.viewColumn.Name = "viewColumn";
+            this.viewColumn.ReadOnly = true;
+            this.viewColumn.Text = "查 看";
+            this.viewColumn.UseColumnTextForButtonValue = true;
             // 
             // label1
             // 
