@@ -66,7 +66,7 @@ namespace EvaluateExe
             // Offline, the form goes straight back to PerUnitInfo, and nothing below runs.
             if (!Program.isOnline)
             {
-                button1_Click(sender, e);
+                btnReturn_Click(sender, e);
             }
             else
             {
@@ -272,7 +272,7 @@ namespace EvaluateExe
         /// Shared by the exit picture and the offline path of Load. It opens PerUnitInfo, then
         /// hides and disposes this form.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void btnReturn_Click(object sender, EventArgs e)
         {
             PerUnitInfo p = new PerUnitInfo();
             p.Show();
@@ -482,7 +482,7 @@ namespace EvaluateExe
             this.picBoxExit.TabIndex = 11;
             this.picBoxExit.TabStop = false;
             this.picBoxExit.MouseLeave += new EventHandler(this.picBoxExit_MouseLeave);
-            this.picBoxExit.Click += new EventHandler(this.button1_Click);
+            this.picBoxExit.Click += new EventHandler(this.btnReturn_Click);
             this.picBoxExit.MouseEnter += new EventHandler(this.picBoxExit_MouseEnter);
             // 
             // picBoxSave

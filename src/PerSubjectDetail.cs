@@ -143,7 +143,7 @@ namespace EvaluateExe
             this.picBoxExit.TabIndex = 10;
             this.picBoxExit.TabStop = false;
             this.picBoxExit.MouseLeave += new System.EventHandler(this.picBoxExit_MouseLeave);
-            this.picBoxExit.Click += new System.EventHandler(this.button1_Click);
+            this.picBoxExit.Click += new System.EventHandler(this.btnReturn_Click);
             this.picBoxExit.MouseEnter += new System.EventHandler(this.picBoxExit_MouseEnter);
             // 
             // picBoxSave
@@ -186,7 +186,7 @@ namespace EvaluateExe
             this.Name = "PerSubjectDetail";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "评价系统-成绩分析表";
-            this.Load += new System.EventHandler(this.PerUnitInfo_Load);
+            this.Load += new System.EventHandler(this.PerSubjectDetail_Load);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.picBoxExit)).EndInit();
@@ -214,7 +214,7 @@ namespace EvaluateExe
             InitializeComponent();
         }
 
-        private void PerUnitInfo_Load(object sender, EventArgs e)
+        private void PerSubjectDetail_Load(object sender, EventArgs e)
         {
 
             ds = new DataSet();
@@ -372,7 +372,7 @@ namespace EvaluateExe
         /// <summary>
         /// Exit returns to PerUnitInfo and disposes this form rather than keeping it.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void btnReturn_Click(object sender, EventArgs e)
         {
             PerUnitInfo perUnit = new PerUnitInfo();
             perUnit.Show();

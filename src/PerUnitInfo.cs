@@ -462,7 +462,7 @@ namespace EvaluateExe
             this.picBoxExit.TabIndex = 9;
             this.picBoxExit.TabStop = false;
             this.picBoxExit.MouseLeave += new EventHandler(this.picBoxExit_MouseLeave);
-            this.picBoxExit.Click += new EventHandler(this.button1_Click);
+            this.picBoxExit.Click += new EventHandler(this.btnReturn_Click);
             this.picBoxExit.MouseEnter += new EventHandler(this.picBoxExit_MouseEnter);
             // 
             // picBoxGrade
@@ -723,7 +723,7 @@ namespace EvaluateExe
         }
 
 
-        private void button1_Click(object sender, System.EventArgs e)
+        private void btnReturn_Click(object sender, System.EventArgs e)
         {
             // The next form is shown before this one is hidden and disposed.
             ViewStudentRecord view = new ViewStudentRecord();

@@ -133,9 +133,9 @@ namespace EvaluateExe
             this.picBoxLearn.Size = new System.Drawing.Size(299, 82);
             this.picBoxLearn.TabIndex = 6;
             this.picBoxLearn.TabStop = false;
-            this.picBoxLearn.MouseLeave += new System.EventHandler(this.pictureBox1_MouseLeave);
+            this.picBoxLearn.MouseLeave += new System.EventHandler(this.picBoxLearn_MouseLeave);
             this.picBoxLearn.Click += new System.EventHandler(this.btnStartStudy_Click);
-            this.picBoxLearn.MouseEnter += new System.EventHandler(this.pictureBox1_MouseEnter);
+            this.picBoxLearn.MouseEnter += new System.EventHandler(this.picBoxLearn_MouseEnter);
             // 
             // picBoxReceive
             // 
@@ -761,12 +761,12 @@ namespace EvaluateExe
         }
 
         #region 窗体上控件的事件相应代码
-        private void pictureBox1_MouseEnter(object sender, EventArgs e)
+        private void picBoxLearn_MouseEnter(object sender, EventArgs e)
         {
             this.picBoxLearn.Image = EvaluateLocal.进入学习模块h;
         }
 
-        private void pictureBox1_MouseLeave(object sender, EventArgs e)
+        private void picBoxLearn_MouseLeave(object sender, EventArgs e)
         {
             this.picBoxLearn.Image = EvaluateLocal.进入学习模块;
         }

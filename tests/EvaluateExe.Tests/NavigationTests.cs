@@ -16,14 +16,14 @@ namespace EvaluateExe.Tests
             {
                 App.Click(App.UnitWindow(), "btnAnalysis_Click");
                 PerSubjectDetail detail = App.Open<PerSubjectDetail>();
-                App.Click(detail, "button1_Click");
+                App.Click(detail, "btnReturn_Click");
                 Assert.True(detail.IsDisposed);
                 App.Click(App.Open<PerUnitInfo>(), "btnViewOther_Click");
                 OtherClassCount other = App.Open<OtherClassCount>();
-                App.Click(other, "button1_Click");
+                App.Click(other, "btnReturn_Click");
                 Assert.True(other.IsDisposed);
                 PerUnitInfo unit = App.Open<PerUnitInfo>();
-                App.Click(unit, "button1_Click");
+                App.Click(unit, "btnReturn_Click");
                 Assert.True(unit.IsDisposed);
                 ViewStudentRecord view = App.Open<ViewStudentRecord>();
                 App.Click(view, "btnReturn_Click");

@@ -126,7 +126,7 @@ namespace EvaluateExe.Tests
                 Assert.Equal(new[] { "Listening", "40", "32" }, cells[2].Take(3));
                 Assert.Equal(5, cells.Length);
 
-                App.Click(detail, "button1_Click");
+                App.Click(detail, "btnReturn_Click");
                 App.Click(App.Open<PerUnitInfo>(), "btnViewOther_Click");
                 OtherClassCount other = App.Open<OtherClassCount>();
                 start = DateTime.Now.AddSeconds(-1);
