@@ -27,7 +27,7 @@ namespace EvaluateExe
 		private System.Windows.Forms.Label label2;
 		private System.Windows.Forms.CheckBox cbRemember;
 		private System.ComponentModel.BackgroundWorker backgroundWorker1;
-		private const string registyPath = @"Software\Ixrotor\Evaluate";
+		private const string registryPath = @"Software\Ixrotor\Evaluate";
 		private string userName;
 		private string userPwd;
 		private bool Online=false;
@@ -191,7 +191,7 @@ namespace EvaluateExe
 			{			
 				try
 				{
-					RegistryKey regKey = Registry.CurrentUser.CreateSubKey(registyPath);
+					RegistryKey regKey = Registry.CurrentUser.CreateSubKey(registryPath);
 					regKey.SetValue("userName", userName);
 					regKey.Close();
 				}
@@ -286,9 +286,9 @@ namespace EvaluateExe
 								{
 									if (File.Exists(Application.StartupPath + @"\modiurl.dat") == true)
 									{
-										string studentID = fio.ReadFileByLineSymbol(Application.StartupPath + @"\modiurl.dat", "#url");
-										studentID = fio.SubStringWithSymbol(studentID, ":");
-										Process.Start(studentID);
+										string url = fio.ReadFileByLineSymbol(Application.StartupPath + @"\modiurl.dat", "#url");
+										url = fio.SubStringWithSymbol(url, ":");
+										Process.Start(url);
 									}
 								}
 								this.Dispose();
@@ -317,9 +317,9 @@ namespace EvaluateExe
 									{
 										if (File.Exists(Application.StartupPath + @"\modiurl.dat") == true)
 										{
-											string studentID = fio.ReadFileByLineSymbol(Application.StartupPath + @"\modiurl.dat", "#url");
-											studentID = fio.SubStringWithSymbol(studentID, ":");
-											Process.Start(studentID);
+											string url = fio.ReadFileByLineSymbol(Application.StartupPath + @"\modiurl.dat", "#url");
+											url = fio.SubStringWithSymbol(url, ":");
+											Process.Start(url);
 										}
 									}
 								}
@@ -405,18 +405,18 @@ namespace EvaluateExe
 				lblMessage.Text = studentMsg;
 				string renlenexCommSzN = @"Software\Ixrotor\Evaluate\sz" + this.curGradeNum.ToString();
 				RegistryKey rkHKCU = Microsoft.Win32.Registry.CurrentUser;
-				RegistryKey registyKey = rkHKCU.OpenSubKey(registyPath, true);
-				RegistryKey registyKeyN = rkHKCU.OpenSubKey(renlenexCommSzN, true);
-				if (registyKey != null)
+				RegistryKey registryKey = rkHKCU.OpenSubKey(registryPath, true);
+				RegistryKey registryKeyN = rkHKCU.OpenSubKey(renlenexCommSzN, true);
+				if (registryKey != null)
 				{
-					this.txtUserName.Text = registyKey.GetValue("userName", "").ToString();
-					registyKey.Close();
+					this.txtUserName.Text = registryKey.GetValue("userName", "").ToString();
+					registryKey.Close();
 				}
 				usertype = 3;
-				if (registyKeyN != null)
+				if (registryKeyN != null)
 				{
-					usertype = int.Parse(registyKeyN.GetValue("userType", 3).ToString());
-					registyKeyN.Close();
+					usertype = int.Parse(registryKeyN.GetValue("userType", 3).ToString());
+					registryKeyN.Close();
 					if (usertype == 1)
 					{
 						this.picBoxReg.Visible = true;

@@ -342,13 +342,13 @@ namespace EvaluateExe
         {
             int gradeN = 1;
 
-            FileIO fileOpetate = new FileIO();
+            FileIO fio = new FileIO();
             // Reads the "#grade" line from grade.dat and parses the text after ":". A non-numeric
             // value throws from int.Parse, and this method does not catch it.
-            string strLine = fileOpetate.ReadFileByLineSymbol(Application.StartupPath.ToString() + "\\grade.dat", "#grade");
-            strLine = fileOpetate.SubStringWithSymbol(strLine, ":");
+            string strLine = fio.ReadFileByLineSymbol(Application.StartupPath.ToString() + "\\grade.dat", "#grade");
+            strLine = fio.SubStringWithSymbol(strLine, ":");
             gradeN = int.Parse(strLine);
-            fileOpetate = null;
+            fio = null;
 
             switch (gradeN)
             {

@@ -943,7 +943,7 @@ namespace EvaluateExe
         /// <returns></returns>
         private bool WriteInfoIntoFile(int num)
         {
-            bool isSucess = true;
+            bool isSuccess = true;
             string filePath = selectTable.Rows[num]["filepath"].ToString();
             if (filePath == string.Empty || filePath.Length < 4) return false;
             int studentId = int.Parse(selectTable.Rows[num]["studentid"].ToString());
@@ -956,7 +956,7 @@ namespace EvaluateExe
 
             string bufferString;
             //studentid 用学生ID作为唯一标识
-            string oldIdTxt = @"userdata\" + studentId.ToString() + @"\" + fileNameTemp + @"\record.txt";
+            string recordFile = @"userdata\" + studentId.ToString() + @"\" + fileNameTemp + @"\record.txt";
             string fileFolderTemp = @"userdata\" + studentId.ToString() + @"\" + fileNameTemp + @"\";
             // unitIndexStr stays null when the unit name has no positive number after its first
             // space, so the line is then just "#unit:".
@@ -977,7 +977,7 @@ namespace EvaluateExe
 
             // record.txt must exist after extraction. If it is missing, nothing is written and
             // play.exe is not started.
-            if (System.IO.File.Exists(Application.StartupPath.ToString() + "\\" + oldIdTxt))
+            if (System.IO.File.Exists(Application.StartupPath.ToString() + "\\" + recordFile))
             {
                 outPut += fileFolderTemp;
             }
@@ -1005,7 +1005,7 @@ namespace EvaluateExe
                 
                 throw ex;
             }
-            return isSucess;
+            return isSuccess;
         }
         #endregion
         private void btnAddSysPj_Click(object sender, System.EventArgs e)

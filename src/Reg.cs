@@ -511,7 +511,7 @@ namespace EvaluateExe
 				// The stored password is trimmed, the same way it was compared in CheckPassword.
 				string password = this.txtPwdfirst.Text.Trim();
 				string truename = this.txtTruename.Text.Trim();
-				string queston = this.cbBoxQues.Text.Trim();
+				string question = this.cbBoxQues.Text.Trim();
 				string answer = this.txtAnswer.Text.Trim();
 				int regionid;
 				int classid;
@@ -540,7 +540,7 @@ namespace EvaluateExe
 				if (ret == DialogResult.OK)
 				{
 					dataSrv = new EvaluateExe.EvaluateDataSvr.EvaluateDataService();
-					returnCount = dataSrv.AddStudentInfo(username, password, truename, queston, answer, classid, sex, birthday);
+					returnCount = dataSrv.AddStudentInfo(username, password, truename, question, answer, classid, sex, birthday);
 					dataSrv = null;
 
                     // Only outside registration mode is the service result taken as the student id

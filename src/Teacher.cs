@@ -539,24 +539,24 @@ namespace EvaluateExe
                 // Takes the last path segment and drops a 4-character extension, so
                 // "a\\b\\work1.zip" gives "work1". The length check above keeps very short paths
                 // away from this Substring.
-                string file_name = filePath.Substring(fileStartPos, filePath.Length - fileStartPos - 4);//学生作品的目录名
-                string file_name2 = "userdata\\" + stuID.ToString() + "\\" + file_name + "\\record.txt";//学生记录的路径+文件名
-                string file_name3 = "userdata\\" + stuID.ToString() + "\\" + file_name + "\\";//学生作品的目录名
+                string folderName = filePath.Substring(fileStartPos, filePath.Length - fileStartPos - 4);//学生作品的目录名
+                string recordFile = "userdata\\" + stuID.ToString() + "\\" + folderName + "\\record.txt";//学生记录的路径+文件名
+                string studentFolder = "userdata\\" + stuID.ToString() + "\\" + folderName + "\\";//学生作品的目录名
                 // A record.txt that already exists locally is never downloaded again, so records
                 // viewed offline stay as they are.
-                if (File.Exists(Application.StartupPath.ToString() + "\\" + file_name2))//如果本地存在则不从下载，以备离线状态查看
+                if (File.Exists(Application.StartupPath.ToString() + "\\" + recordFile))//如果本地存在则不从下载，以备离线状态查看
                 {
                 }
                 else
                 {
-                    if (!Directory.Exists(Application.StartupPath.ToString() + "\\" + file_name3))
+                    if (!Directory.Exists(Application.StartupPath.ToString() + "\\" + studentFolder))
                     {
-                        Directory.CreateDirectory(Application.StartupPath.ToString() + "\\" + file_name3);
+                        Directory.CreateDirectory(Application.StartupPath.ToString() + "\\" + studentFolder);
                     }
-                    UploadFile pp = new UploadFile();
-                    int sign = pp.DownFile(filePath, Application.StartupPath.ToString() + "\\" + file_name3 + file_name + ".zip");
+                    UploadFile upload = new UploadFile();
+                    int sign = upload.DownFile(filePath, Application.StartupPath.ToString() + "\\" + studentFolder + folderName + ".zip");
 
-                    pp = null;
+                    upload = null;
                     if (sign == 1)
                     {
                         i = true;
@@ -614,9 +614,9 @@ namespace EvaluateExe
 					folderName = filePath1.Substring(fileStartPos, filePath1.Length - fileStartPos - 4);
 
 					string newFilePath = Application.StartupPath + "\\temp\\" + folderName + "\\";
-					Zip pp = new Zip();
-					pp.UnZip(filePath1,newFilePath); 
-					pp = null;
+					Zip zip = new Zip();
+					zip.UnZip(filePath1,newFilePath); 
+					zip = null;
 					// Only archives that contain record.txt at the top level are accepted.
 					if(!File.Exists(newFilePath + "record.txt"))
 					{

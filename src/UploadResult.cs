@@ -84,7 +84,7 @@ namespace EvaluateExe
           
         }
        
-        #region gettter and setter
+        #region getter and setter
         public string resultFilePath
         {
             get
@@ -131,9 +131,9 @@ namespace EvaluateExe
                 resultFilePath = txtfilepath;
                 _id = studentId;
 
-              EvaluateDataService hqlservice = new EvaluateDataService();
+              EvaluateDataService dataService = new EvaluateDataService();
                 //get class info use studentid
-                DataSet tmpDataSet = hqlservice.GetStudentClassInfo(_id);
+                DataSet tmpDataSet = dataService.GetStudentClassInfo(_id);
                 // Only the first row is used; a student with no class row throws.
                 _classid = int.Parse(tmpDataSet.Tables[0].Rows[0]["classid"].ToString());
                 
@@ -156,12 +156,12 @@ namespace EvaluateExe
                 _unitCostTime = int.Parse(tmpRes[0]);
 
                 //get unit name id
-                _unitnameid = hqlservice.GetUnitNameIdByName(_unitname, _gradeNum);
+                _unitnameid = dataService.GetUnitNameIdByName(_unitname, _gradeNum);
                 //get unit class id
-                _unitclassid = hqlservice.GetUnitClassIdByNameidClassid(_classid, _unitnameid);
+                _unitclassid = dataService.GetUnitClassIdByNameidClassid(_classid, _unitnameid);
 
                 //add unitinfo
-                _unitinfoid = hqlservice.AddUnitInfo(_gradeNum, _id, _unitclassid, _unitCostTime, _unitScore);
+                _unitinfoid = dataService.AddUnitInfo(_gradeNum, _id, _unitclassid, _unitCostTime, _unitScore);
                 
                 // Reads the sections #Ex01 to #Ex049 and stops at the first missing key, so a gap
                 // ends the scan. From 10 on the key is built as "#Ex010", "#Ex011" and so on.
@@ -181,16 +181,16 @@ namespace EvaluateExe
                     _partTotal = int.Parse(_subjectResultList[1]);
                     _partScore = int.Parse(_subjectResultList[2]);
                     //get subject class id
-                    _subjectclassid = hqlservice.GetSubjectClassIdByName(_subjectName, _unitnameid);
+                    _subjectclassid = dataService.GetSubjectClassIdByName(_subjectName, _unitnameid);
                     // AddSubject needs the unit info id from AddUnitInfo, so that call must come
                     // first.
-                    _subjectid = hqlservice.AddSubject(_unitinfoid, _subjectclassid, _partTotal, _partScore);//add subject infomation
+                    _subjectid = dataService.AddSubject(_unitinfoid, _subjectclassid, _partTotal, _partScore);//add subject infomation
                 }
                 //准备File的域
                 string zipfileSaveUrl=uploadFiles();
                 if (zipfileSaveUrl!=string.Empty)
                 {
-                hqlservice.UpdateFilePathWithUnitInfo(_unitinfoid, zipfileSaveUrl);
+                dataService.UpdateFilePathWithUnitInfo(_unitinfoid, zipfileSaveUrl);
                 }
                 else {
                     return -2;//文件上传失败

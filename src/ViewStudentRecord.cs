@@ -129,9 +129,9 @@ namespace EvaluateExe
             // Stays 1 if the parse below throws.
             curGradeNum = 1;
             FileIO f = new FileIO();
-            string tmpth = f.ReadFileByLineSymbol(Application.StartupPath.ToString() + "\\grade.dat", "#grade");
-            tmpth = f.SubStringWithSymbol(tmpth, ":");
-            curGradeNum = int.Parse(tmpth);
+            string gradeText = f.ReadFileByLineSymbol(Application.StartupPath.ToString() + "\\grade.dat", "#grade");
+            gradeText = f.SubStringWithSymbol(gradeText, ":");
+            curGradeNum = int.Parse(gradeText);
             f = null;
 
             switch (curGradeNum)
@@ -201,12 +201,12 @@ namespace EvaluateExe
                 this.cbBoxUnitName.DataSource = null;
                 // Both values are ints, so the filter compares numbers, e.g. "classid=5 and
                 // grade=3".
-                DataRow[] drr = ds.Tables[0].Select("classid=" + tmpclassid + " and grade=" + curGradeNum);
+                DataRow[] rows = ds.Tables[0].Select("classid=" + tmpclassid + " and grade=" + curGradeNum);
                 // Clone copies only the schema, so the bound table keeps the same column names for
                 // DisplayMember and ValueMember.
                 DataTable dt = ds.Tables[0].Clone();
                 dt.Clear();
-                foreach (DataRow dr in drr)
+                foreach (DataRow dr in rows)
                 {
                     dt.ImportRow(dr);
                 }
@@ -271,11 +271,11 @@ namespace EvaluateExe
             // SelectedValue is null and the catch absorbs the failure.
             try
             {
-                TeacherInfoSave stuSave = new TeacherInfoSave();
-                stuSave.classid = _classid;
-                stuSave.classname = this.cbBoxClasses.Text;
-                stuSave.unitclassid = int.Parse(cbBoxUnitName.SelectedValue.ToString());
-                stuSave.unitname = this.cbBoxUnitName.Text;
+                TeacherInfoSave teacherInfo = new TeacherInfoSave();
+                teacherInfo.classid = _classid;
+                teacherInfo.classname = this.cbBoxClasses.Text;
+                teacherInfo.unitclassid = int.Parse(cbBoxUnitName.SelectedValue.ToString());
+                teacherInfo.unitname = this.cbBoxUnitName.Text;
             }
             catch (Exception)
             {

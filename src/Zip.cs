@@ -21,23 +21,23 @@ namespace EvaluateExe
                 {
                     return false;
                 }
-                string[] getFiles = Directory.GetFiles(directoryPath);
-                using (ZipOutputStream opop = new ZipOutputStream(File.Create(ZipFileName)))
+                string[] files = Directory.GetFiles(directoryPath);
+                using (ZipOutputStream zipStream = new ZipOutputStream(File.Create(ZipFileName)))
                 {
-                    opop.SetLevel(5);
-                    foreach (string file in getFiles)
+                    zipStream.SetLevel(5);
+                    foreach (string file in files)
                     {
-                        FileStream getfile = File.OpenRead(file);
-                        byte[] data = new byte[getfile.Length];
-                        getfile.Read(data, 0, data.Length);
-                        getfile.Close();
+                        FileStream fileStream = File.OpenRead(file);
+                        byte[] data = new byte[fileStream.Length];
+                        fileStream.Read(data, 0, data.Length);
+                        fileStream.Close();
                         string name = file.Substring(directoryPath.Length);
-                        ZipEntry zipen = new ZipEntry(name);
-                        opop.PutNextEntry(zipen);
-                        opop.Write(data, 0, data.Length);
+                        ZipEntry entry = new ZipEntry(name);
+                        zipStream.PutNextEntry(entry);
+                        zipStream.Write(data, 0, data.Length);
                     }
-                    opop.Finish();
-                    opop.Close();
+                    zipStream.Finish();
+                    zipStream.Close();
                 }
             }
             catch (Exception ex)
