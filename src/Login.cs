@@ -253,11 +253,9 @@ namespace EvaluateExe
 							EvaluateDataSvr.EvaluateDataService svr = new EvaluateDataSvr.EvaluateDataService();
 							ds = svr.GetStudentClassInfo(userID);
 							int curNumber = int.Parse(ds.Tables[0].Rows[0]["number"].ToString());
-							string grade = string.Empty;
-							grade = fio.ReadFileByLineSymbol(Application.StartupPath + @"\grade.dat", "#grade");
+							string grade = fio.ReadFileByLineSymbol(Application.StartupPath + @"\grade.dat", "#grade");
 							grade = fio.SubStringWithSymbol(grade, ":");
-							int gradeNumber = new int();
-							gradeNumber = int.Parse(grade);
+							int gradeNumber = int.Parse(grade);
 							if (gradeNumber > (curNumber - 1) * 2 && gradeNumber <= curNumber * 2)
 							{
 								//杀掉play进程
@@ -490,9 +488,9 @@ namespace EvaluateExe
 		{
 			curGradeNum = 1;
 			FileIO f = new FileIO();
-			if (File.Exists(Application.StartupPath.ToString() + @"\grade.dat") == true)
+			if (File.Exists(Application.StartupPath + @"\grade.dat") == true)
 			{
-				string grade = f.ReadFileByLineSymbol(Application.StartupPath.ToString() + @"\grade.dat", "#grade");
+				string grade = f.ReadFileByLineSymbol(Application.StartupPath + @"\grade.dat", "#grade");
 				grade = f.SubStringWithSymbol(grade, ":");
 				curGradeNum = int.Parse(grade);
 
@@ -595,8 +593,7 @@ namespace EvaluateExe
 		private bool WriteStudentUnitInfo(int userID)
 		{
 			bool flag = false;
-			byte[] result = new byte[1];
-			byte[] buffer = result;
+			byte[] buffer;
 			string ret = "";
 			string filePath = Application.StartupPath + @"\stuunit.dat";
 			try
@@ -608,7 +605,7 @@ namespace EvaluateExe
 				this.ds = this.dl.RetrieveDataSet(buffer);
 				if (this.ds == null || this.ds.Tables[0].Rows.Count == 0)
 				{
-					return flag = false;
+					return false;
 				}
 				for (int i = 0; i < this.ds.Tables[0].Rows.Count; i++)
 				{
@@ -622,8 +619,7 @@ namespace EvaluateExe
 					ret = ret + "\r\n";
 				}
 				FileIO file = new FileIO();
-				byte[] b = new byte[ret.Length];
-				b = Encoding.GetEncoding("gb2312").GetBytes(ret);
+				byte[] b = Encoding.GetEncoding("gb2312").GetBytes(ret);
 
 				file.WriteFile(filePath, b);
 				file = null;

@@ -117,7 +117,7 @@ namespace EvaluateExe
             FileIO fil = new FileIO();
             // The value comes from the "#grade" line of grade.dat, taking the text after ":".
             // int.Parse throws if that text is not a number.
-            string unityear = fil.ReadFileByLineSymbol(Application.StartupPath.ToString() + @"\" + "grade.dat", "#grade");
+            string unityear = fil.ReadFileByLineSymbol(Application.StartupPath + @"\grade.dat", "#grade");
             unityear = fil.SubStringWithSymbol(unityear, ":");
             gradeVolume = int.Parse(unityear);
             fil = null;

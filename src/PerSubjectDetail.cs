@@ -217,7 +217,6 @@ namespace EvaluateExe
         private void PerSubjectDetail_Load(object sender, EventArgs e)
         {
 
-            ds = new DataSet();
             table = new DataTable();
 
             DataColumn[] dataC = new DataColumn[] { new DataColumn("subjectname", System.Type.GetType("System.String")),
@@ -318,7 +317,7 @@ namespace EvaluateExe
                     table.Columns.Remove(d);
                 }
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 MessageBox.Show(this, "错误",EvaluateLocal.productName);
             }
@@ -345,7 +344,7 @@ namespace EvaluateExe
             FileIO fio = new FileIO();
             // Reads the "#grade" line from grade.dat and parses the text after ":". A non-numeric
             // value throws from int.Parse, and this method does not catch it.
-            string strLine = fio.ReadFileByLineSymbol(Application.StartupPath.ToString() + "\\grade.dat", "#grade");
+            string strLine = fio.ReadFileByLineSymbol(Application.StartupPath + "\\grade.dat", "#grade");
             strLine = fio.SubStringWithSymbol(strLine, ":");
             gradeN = int.Parse(strLine);
             fio = null;
@@ -389,7 +388,7 @@ namespace EvaluateExe
                 headText = headText.Replace("单元", "  单元");
                 excel.ExptExcel(table, headText, columnsNameList);
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 MessageBox.Show(this, "保存到Excel时出错了",EvaluateLocal.productName);
             }

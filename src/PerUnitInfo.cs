@@ -530,9 +530,7 @@ namespace EvaluateExe
 
                 // Splits on single spaces only, so "Unit 1" gives "1". A name with no second word,
                 // or a non-numeric one, leaves unitIndexStr unset.
-                char[] charWord = " ".ToCharArray();
-                string[] deString;
-                deString = _unitname.Split(charWord);
+                string[] deString = _unitname.Split(' ');
                 //如果是考试,就没有考试编号
                 int unitIndex;
                 if (deString.Length > 1 && int.TryParse(deString[1], out unitIndex) && unitIndex > 0)
@@ -556,7 +554,7 @@ namespace EvaluateExe
         {
             int num = 1;
             FileIO io = new FileIO();
-            string gradenum = io.ReadFileByLineSymbol(Application.StartupPath.ToString() + @"\grade.dat", "#grade");
+            string gradenum = io.ReadFileByLineSymbol(Application.StartupPath + @"\grade.dat", "#grade");
             gradenum = io.SubStringWithSymbol(gradenum, ":");
 
             // Non-numeric grade text throws here, and nothing in Load catches it. Numbers outside
@@ -611,8 +609,6 @@ namespace EvaluateExe
         //查询出某一单元的成绩
         private void InitData()
         {
-            int rowCount;
-            String filePath;
             TeacherInfoSave ts = new TeacherInfoSave();
 
             string[] defaultWordsArray = {"...请选择评语...", "做得很好", "还有待努力", "基础知识要加强" };
@@ -638,10 +634,9 @@ namespace EvaluateExe
                 // Loads the ids and names again from a fresh TeacherInfoSave, so _unitclassid used
                 // in the filter below comes from ts, not from the constructor argument.
                 GetTeacherInfo(ts);
-                lblWhichClass.Text = ts.classname; ;
+                lblWhichClass.Text = ts.classname;
                 lblWhichUnit.Text = ts.unitname;
 
-                ds = new System.Data.DataSet();
                 dl = new DataLayer();
                 //用来读取离线数据
                 ds = dl.Open(savePath + offLineUnitInfoFile);
@@ -661,7 +656,6 @@ namespace EvaluateExe
                 }
 
 
-                rowCount = selectTable.Rows.Count;
                 //如果datarows的数量为零，也不要紧，编辑区就是空白的了
 
                 if (selectTable.Rows.Count == 0)
@@ -690,7 +684,7 @@ namespace EvaluateExe
 
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 MessageBox.Show(this, "读取数据时出错", EvaluateLocal.productName);
             }
@@ -831,7 +825,7 @@ namespace EvaluateExe
                     newDataTable.Columns.Remove(deColumnNames[i]);
                 }
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 
                 
@@ -853,7 +847,7 @@ namespace EvaluateExe
                 //这里会自动生成一个excel文件，然后打开
                 excel.ExptExcel(newTab, title,columnsNameList);
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 MessageBox.Show(this, "保存到Excel时出错了", EvaluateLocal.productName);
             }
@@ -954,30 +948,29 @@ namespace EvaluateExe
             // getting a negative length.
             string fileNameTemp = filePath.Substring(indexStart, filePath.Length - indexStart - 4);
 
-            string bufferString;
             //studentid 用学生ID作为唯一标识
             string recordFile = @"userdata\" + studentId.ToString() + @"\" + fileNameTemp + @"\record.txt";
             string fileFolderTemp = @"userdata\" + studentId.ToString() + @"\" + fileNameTemp + @"\";
             // unitIndexStr stays null when the unit name has no positive number after its first
             // space, so the line is then just "#unit:".
-            string outPut = "#unit:" + unitIndexStr + "\r\n"; ;
+            string outPut = "#unit:" + unitIndexStr + "\r\n";
             outPut += "#filepath:";
               
 
             try
             {
             //判断是否存在这个zip，如果存在，把它解压缩到同一目录下
-            if(System.IO.File.Exists(Application.StartupPath.ToString() + "\\" + fileFolderTemp+ fileNameTemp+".zip"))
+            if(System.IO.File.Exists(Application.StartupPath + "\\" + fileFolderTemp+ fileNameTemp+".zip"))
             {
             //解压文件
             Zip zip = new Zip();
-            zip.UnZip(Application.StartupPath.ToString() + "\\" + fileFolderTemp + fileNameTemp + ".zip"
-                ,Application.StartupPath.ToString() + "\\" + fileFolderTemp);
+            zip.UnZip(Application.StartupPath + "\\" + fileFolderTemp + fileNameTemp + ".zip"
+                ,Application.StartupPath + "\\" + fileFolderTemp);
             }
 
             // record.txt must exist after extraction. If it is missing, nothing is written and
             // play.exe is not started.
-            if (System.IO.File.Exists(Application.StartupPath.ToString() + "\\" + recordFile))
+            if (System.IO.File.Exists(Application.StartupPath + "\\" + recordFile))
             {
                 outPut += fileFolderTemp;
             }
@@ -989,14 +982,10 @@ namespace EvaluateExe
 
 
 
-                string exeFilepath = Application.StartupPath.ToString() + @"\viewsingle.dat";
-                byte[] b;
-
-
-            
+                string exeFilepath = Application.StartupPath + @"\viewsingle.dat";
                 // viewsingle.dat holds two lines in gb2312, e.g. "#unit:1" then
                 // "#filepath:userdata\12\abc\". The path is relative to the startup folder.
-                b= System.Text.Encoding.GetEncoding("gb2312").GetBytes(outPut);
+                byte[] b = System.Text.Encoding.GetEncoding("gb2312").GetBytes(outPut);
                 FileIO fileIo = new FileIO();
                 fileIo.WriteFile(exeFilepath, b);
             }

@@ -625,10 +625,9 @@ namespace EvaluateExe
 			}
 			else
 			{
-				string tmp = txtUsername.Text;
 				// The name is cleaned before the check, so the name that is checked is the one
 				// later submitted.
-				this.txtUsername.Text = CleanInput(tmp);
+				this.txtUsername.Text = CleanInput(txtUsername.Text);
 				try
 				{
 					returnCount = CheckUserNameExists();

@@ -275,7 +275,7 @@ namespace EvaluateExe
         {
             int gradeValue = 1;
             FileIO fio = new FileIO();
-            string gradeString = fio.ReadFileByLineSymbol(Application.StartupPath.ToString() + "\\grade.dat", "#grade");
+            string gradeString = fio.ReadFileByLineSymbol(Application.StartupPath + "\\grade.dat", "#grade");
             gradeString = fio.SubStringWithSymbol(gradeString, ":");
             // int.Parse throws if grade.dat has no numeric value after ":" on the #grade line. A
             // number outside 1 to 12 falls through to the grade-1 image.
@@ -341,7 +341,6 @@ namespace EvaluateExe
 			}
 			else
 			{
-				ds = new DataSet();
 				dl = new DataLayer();
 				ds = dl.Open(savePath + offLineClassFile);
 				//判断是否是刚才下载下来的文件,方法：用户名是否一致（没有班级的文件不算收取过）
@@ -362,7 +361,7 @@ namespace EvaluateExe
 		{
 			try
 			{
-                string st = Application.StartupPath.ToString();
+                string st = Application.StartupPath;
                 if (File.Exists(st + "\\viewsingle.dat"))
                 {
                     // viewsingle.dat is removed before each launch of the learning module.
@@ -417,8 +416,7 @@ namespace EvaluateExe
 				Program.isOnline = true;
 				try
 				{
-					int temp2 = this.englishTeacherId;
-					if(temp2 == 0)
+					if(this.englishTeacherId == 0)
 					{
 						MessageBox.Show  (this,"您还没有登录",EvaluateLocal.productName);	
 						return ;
@@ -544,17 +542,17 @@ namespace EvaluateExe
                 string studentFolder = "userdata\\" + stuID.ToString() + "\\" + folderName + "\\";//学生作品的目录名
                 // A record.txt that already exists locally is never downloaded again, so records
                 // viewed offline stay as they are.
-                if (File.Exists(Application.StartupPath.ToString() + "\\" + recordFile))//如果本地存在则不从下载，以备离线状态查看
+                if (File.Exists(Application.StartupPath + "\\" + recordFile))//如果本地存在则不从下载，以备离线状态查看
                 {
                 }
                 else
                 {
-                    if (!Directory.Exists(Application.StartupPath.ToString() + "\\" + studentFolder))
+                    if (!Directory.Exists(Application.StartupPath + "\\" + studentFolder))
                     {
-                        Directory.CreateDirectory(Application.StartupPath.ToString() + "\\" + studentFolder);
+                        Directory.CreateDirectory(Application.StartupPath + "\\" + studentFolder);
                     }
                     UploadFile upload = new UploadFile();
-                    int sign = upload.DownFile(filePath, Application.StartupPath.ToString() + "\\" + studentFolder + folderName + ".zip");
+                    int sign = upload.DownFile(filePath, Application.StartupPath + "\\" + studentFolder + folderName + ".zip");
 
                     upload = null;
                     if (sign == 1)

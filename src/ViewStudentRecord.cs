@@ -44,7 +44,6 @@ namespace EvaluateExe
 
         private void ViewStudentRecord_Load(object sender, EventArgs e)
         {
-            ds = new DataSet();
             dl = new DataLayer();
             ds = dl.Open(savePath + offLineClassFile);
             table = new DataTable();
@@ -129,7 +128,7 @@ namespace EvaluateExe
             // Stays 1 if the parse below throws.
             curGradeNum = 1;
             FileIO f = new FileIO();
-            string gradeText = f.ReadFileByLineSymbol(Application.StartupPath.ToString() + "\\grade.dat", "#grade");
+            string gradeText = f.ReadFileByLineSymbol(Application.StartupPath + "\\grade.dat", "#grade");
             gradeText = f.SubStringWithSymbol(gradeText, ":");
             curGradeNum = int.Parse(gradeText);
             f = null;
@@ -187,7 +186,6 @@ namespace EvaluateExe
         {
             try
             {
-                ds = new DataSet();
                 dl = new DataLayer();
                 ds = dl.Open(savePath + offLineUnitFile);
                 if (ds.Tables.Count == 0)

@@ -66,7 +66,6 @@ namespace EvaluateExe
                 {
                     while ((entry = s.GetNextEntry()) != null)
                     {
-                        string directorName = Path.GetDirectoryName(extraPath);
                         string fileName = Path.GetFileName(entry.Name);
                         if (!IsWithin(extraPath, extraPath + entry.Name))
                         {
