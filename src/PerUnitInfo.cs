@@ -701,10 +701,9 @@ namespace EvaluateExe
                 int averageTemp = 0;
                 for (int i = 0; i < datarowsCount; i++)
                 {
-                    // Cells[3] is the score column by its position in the AddRange order.
-                    // Reordering columns by the user changes only the display order, not this
-                    // index.
-                    averageTemp += int.Parse(dataGridView1.Rows[i].Cells[3].Value.ToString());
+                    // Reordering columns by the user changes only the display order, not the
+                    // score column's index.
+                    averageTemp += int.Parse(dataGridView1.Rows[i].Cells[score.Index].Value.ToString());
                 }
                 // Integer division truncates, e.g. 90 + 85 = 175 over 2 rows gives 87.
                 datarowsCount = averageTemp / datarowsCount;
@@ -738,9 +737,7 @@ namespace EvaluateExe
                 if (this.dataGridView1.Columns[e.ColumnIndex] is System.Windows.Forms.DataGridViewButtonColumn)
                 {
                     #region 查看批改与评价
-                    // Index 5 is the 评 价 button column and index 6 is the 查 看 one, following the
-                    // AddRange order in InitializeComponent.
-                    if (e.ColumnIndex == 5)
+                    if (e.ColumnIndex == evaluateColumn.Index)
                     { 
                         //第一个二级panel处理查看批改
                         selectedId = int.Parse(dataGridView1.Rows[e.RowIndex].Cells["id"].Value.ToString());
@@ -769,7 +766,7 @@ namespace EvaluateExe
                         panel1.Height = 340; 
                     }
                     #endregion
-                    else if (e.ColumnIndex == 6)
+                    else if (e.ColumnIndex == viewColumn.Index)
                     {
                         // viewsingle.dat must be written before play.exe starts. A false result
                         // means there is nothing to replay.
