@@ -13,7 +13,7 @@ namespace EvaluateExe.Tests
         public LoginTests() { App.Reset(); }
 
         [Fact]
-        public void Job02_StudentLogsInOnlineAndTheLearningModuleStarts()
+        public void StudentLogsInOnlineAndTheLearningModuleStarts()
         {
             App.Ui(() =>
             {
@@ -32,7 +32,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job02_StudentOfAnotherSchoolYearGetsTheVolumeMessage()
+        public void StudentOfAnotherSchoolYearGetsTheVolumeMessage()
         {
             App.Ui(() =>
             {
@@ -44,7 +44,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job03_TeacherLogsInOnlineAndTheTeacherWindowOpens()
+        public void TeacherLogsInOnlineAndTheTeacherWindowOpens()
         {
             App.Ui(() =>
             {
@@ -64,7 +64,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job03_TeacherWithoutAClassGetsTheMessageAndADisabledWindow()
+        public void TeacherWithoutAClassGetsTheMessageAndADisabledWindow()
         {
             App.Ui(() =>
             {
@@ -78,7 +78,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job04_WrongPasswordShowsTheErrorAndWritesNothing()
+        public void WrongPasswordShowsTheErrorAndWritesNothing()
         {
             App.Ui(() =>
             {
@@ -90,7 +90,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job05_EmptyEntries()
+        public void EmptyEntries()
         {
             App.Ui(() => App.LoginAs("", "", false));
             Assert.Equal(new[] { "您的用户名或密码错误（为空）！" }, Dialogs.Texts);
@@ -105,7 +105,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job06_OfflineStudentStartsTheLearningModuleAndTeacherGetsTheWindow()
+        public void OfflineStudentStartsTheLearningModuleAndTeacherGetsTheWindow()
         {
             File.WriteAllText(App.File("modiurl.dat"), "#url:http://evaluate-server.invalid/evaluateweb/\r\n");
             App.Ui(() =>

@@ -10,7 +10,7 @@ namespace EvaluateExe.Tests
         public NavigationTests() { App.Reset(); }
 
         [Fact]
-        public void Job18_ReturnPicturesOpenTheirWindowsAndExitEnds()
+        public void ReturnPicturesOpenTheirWindowsAndExitEnds()
         {
             App.Ui(() =>
             {
@@ -41,7 +41,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job19_ZipFilePacksTheUnitFolderBesideIt()
+        public void ZipFilePacksTheUnitFolderBesideIt()
         {
             File.WriteAllText(App.File("logfiles.dat"), "#type:1\r\n#unitpath:userdata\\zs\\Unit3\\\r\n", Encoding.GetEncoding("gb2312"));
             Directory.CreateDirectory(App.File("userdata\\zs\\Unit3"));

@@ -11,7 +11,7 @@ namespace EvaluateExe.Tests
         public RegTests() { App.Reset(); }
 
         [Fact]
-        public void Job07_RegisterChecksEachFieldAndStoresAValidStudent()
+        public void RegisterChecksEachFieldAndStoresAValidStudent()
         {
             string name = "reg" + DateTime.Now.Ticks % 100000000;
             Exception failed = null;

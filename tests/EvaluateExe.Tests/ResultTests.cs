@@ -37,7 +37,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job12_UnitWindowShowsTheResultsAndTheAverage()
+        public void UnitWindowShowsTheResultsAndTheAverage()
         {
             App.Ui(() =>
             {
@@ -57,7 +57,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job13_EvaluationIsStoredOnTheServer()
+        public void EvaluationIsStoredOnTheServer()
         {
             string comment = "进步很大" + DateTime.Now.Ticks;
             App.Ui(() =>
@@ -85,7 +85,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job14_ReplayWritesViewsingleAndStartsTheLearningModule()
+        public void ReplayWritesViewsingleAndStartsTheLearningModule()
         {
             App.Ui(() =>
             {
@@ -103,7 +103,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job15_ExportsWriteTheGridsIntoXls()
+        public void ExportsWriteTheGridsIntoXls()
         {
             App.Ui(() =>
             {
@@ -140,7 +140,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job16_ScoreAnalysisPerPart()
+        public void ScoreAnalysisPerPart()
         {
             App.Ui(() =>
             {
@@ -156,7 +156,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job17_OtherClassesOfTheSchoolYear()
+        public void OtherClassesOfTheSchoolYear()
         {
             App.Ui(() =>
             {

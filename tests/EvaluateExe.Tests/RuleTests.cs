@@ -7,7 +7,7 @@ using Xunit;
 
 namespace EvaluateExe.Tests
 {
-    /// <summary>The rules and error paths that the jobs rest on.</summary>
+    /// <summary>The rules and error paths that the program's work rests on.</summary>
     public class RuleTests
     {
         public RuleTests() { App.Reset(); }

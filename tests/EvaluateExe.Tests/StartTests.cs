@@ -8,7 +8,7 @@ namespace EvaluateExe.Tests
         public StartTests() { App.Reset(); }
 
         [Fact]
-        public void Job01_StartWithoutTheGenuineDiscShowsTheRefusalAndEnds()
+        public void StartWithoutTheGenuineDiscShowsTheRefusalAndEnds()
         {
             App.Ui(() => App.Call(typeof(Program), "Main"));
             Assert.Equal(new[] { "请将正版光盘放入光驱。" }, Dialogs.Texts);

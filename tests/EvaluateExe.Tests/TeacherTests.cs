@@ -48,7 +48,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job08_LearningModuleStartsWithoutViewsingle()
+        public void LearningModuleStartsWithoutViewsingle()
         {
             File.WriteAllText(App.File("viewsingle.dat"), "#unit:1");
             App.Ui(() => App.Click(App.TeacherWindow(), "btnStartStudy_Click"));
@@ -57,7 +57,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job09_ReceiveWritesTheXmlDataAndDownloadsTheZips()
+        public void ReceiveWritesTheXmlDataAndDownloadsTheZips()
         {
             string zip = App.ResultZip("Unit1", "#name:张三\r\n#unit:3_Unit 1\r\n");
             new UploadFile().UpFile(zip, 1);
@@ -82,7 +82,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job09_ReceiveWithoutResultsOrWithoutTheServerSaysSo()
+        public void ReceiveWithoutResultsOrWithoutTheServerSaysSo()
         {
             Program.ticketProtected = new DataLayer().Login("zhaoqiang", "zq2026", 2);
             Program.userId = 2;
@@ -105,7 +105,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job10_ImportStoresTheResultItsPartsAndTheZip()
+        public void ImportStoresTheResultItsPartsAndTheZip()
         {
             string zip = App.ResultZip("zs", "#name:张三\r\n#unit:3_Unit 3\r\n#score:75\r\n#costtime:15 min\r\n#Ex01:Listening|40|30\r\n#Ex02:Reading|60|45\r\n");
             // A file in a subfolder, with no entry of its own for the folder.
@@ -137,7 +137,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job10_ImportRefusesAZipWithoutRecordAFileWithoutAStudentAndABadRecord()
+        public void ImportRefusesAZipWithoutRecordAFileWithoutAStudentAndABadRecord()
         {
             string noRecord = App.ResultZip("norecord", null);
             string nobody = App.ResultZip("nobody", "#name:没有这个人\r\n#unit:3_Unit 3\r\n");
@@ -162,7 +162,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job10_ImportOfAStudentNotFoundRegistersTheStudentFirst()
+        public void ImportOfAStudentNotFoundRegistersTheStudentFirst()
         {
             string name = "imp" + DateTime.Now.Ticks % 100000000;
             string zip = App.ResultZip("newkid", "#name:小新\r\n#unit:3_Unit 2\r\n#score:66\r\n#costtime:9\r\n#Ex01:Listening|40|26\r\n");
@@ -191,7 +191,7 @@ namespace EvaluateExe.Tests
         }
 
         [Fact]
-        public void Job11_ViewListsTheTeachersClassesAndUnits()
+        public void ViewListsTheTeachersClassesAndUnits()
         {
             App.Ui(() =>
             {
