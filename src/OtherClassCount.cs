@@ -287,8 +287,8 @@ namespace EvaluateExe
             ExcelExport ee = new ExcelExport();
             try
             {
-                string grade = gradeNum.ToString() + "年级的其它班级成绩";
-                ee.ExptExcel(dtable, grade, columnsName);
+                string title = gradeNum.ToString() + "年级的其它班级成绩";
+                ee.ExptExcel(dtable, title, columnsName);
             }
             catch (Exception)
             {

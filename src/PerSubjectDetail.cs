@@ -310,11 +310,11 @@ namespace EvaluateExe
                 columnsNameList = new string[4] { "题  名", "当前题分数", "平均得分", "得分率" };
                 // These helper columns are dropped so the exported table has exactly the four
                 // columns named in columnsNameList.
-                string[] s = new string[3] { "unitinfoid", "num", "subjectclassid" };
+                string[] helperColumns = new string[3] { "unitinfoid", "num", "subjectclassid" };
 
-                foreach (string d in s)
+                foreach (string columnName in helperColumns)
                 {
-                    table.Columns.Remove(d);
+                    table.Columns.Remove(columnName);
                 }
             }
             catch (System.Exception)

@@ -530,12 +530,12 @@ namespace EvaluateExe
 
                 // Splits on single spaces only, so "Unit 1" gives "1". A name with no second word,
                 // or a non-numeric one, leaves unitIndexStr unset.
-                string[] deString = _unitname.Split(' ');
+                string[] nameParts = _unitname.Split(' ');
                 //如果是考试,就没有考试编号
                 int unitIndex;
-                if (deString.Length > 1 && int.TryParse(deString[1], out unitIndex) && unitIndex > 0)
+                if (nameParts.Length > 1 && int.TryParse(nameParts[1], out unitIndex) && unitIndex > 0)
                 {
-                    unitIndexStr = deString[1];
+                    unitIndexStr = nameParts[1];
                 }
             }
             catch (Exception ex)
@@ -979,12 +979,12 @@ namespace EvaluateExe
 
 
 
-                string exeFilepath = Application.StartupPath + @"\viewsingle.dat";
+                string viewFilePath = Application.StartupPath + @"\viewsingle.dat";
                 // viewsingle.dat holds two lines in gb2312, e.g. "#unit:1" then
                 // "#filepath:userdata\12\abc\". The path is relative to the startup folder.
                 byte[] b = System.Text.Encoding.GetEncoding("gb2312").GetBytes(outPut);
                 FileIO fileIo = new FileIO();
-                fileIo.WriteFile(exeFilepath, b);
+                fileIo.WriteFile(viewFilePath, b);
             }
             catch (Exception ex)
             {

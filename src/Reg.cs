@@ -150,7 +150,7 @@ namespace EvaluateExe
                     txtTruename.Text = studentName;//真实姓名对应编程中的studentName 学生姓名
                }
                 dataSrv = new EvaluateExe.EvaluateDataSvr.EvaluateDataService();
-                string[] str;
+                string[] questions;
                 int areaid;
                 try
                 {
@@ -198,7 +198,7 @@ namespace EvaluateExe
 
                     ds = null;
 
-                    str = new string[] { "你最喜欢上什么课？", "你最喜欢看什么书？", "你们班长是谁？", "你生日时爸妈会送什么？", "你最喜欢吃什么？", "你最喜欢什么颜色？" };
+                    questions = new string[] { "你最喜欢上什么课？", "你最喜欢看什么书？", "你们班长是谁？", "你生日时爸妈会送什么？", "你最喜欢吃什么？", "你最喜欢什么颜色？" };
                     System.Random rnd = new Random();
 
                     cbBoxArea.SelectedValue = 1956;
@@ -214,8 +214,8 @@ namespace EvaluateExe
                     LoadClassInfo(areaid);
                     // The question box is not a DropDownList, so the user may replace the randomly
                     // picked question with their own text.
-                    cbBoxQues.DataSource = str;
-                    cbBoxQues.SelectedIndex = rnd.Next(str.Length);
+                    cbBoxQues.DataSource = questions;
+                    cbBoxQues.SelectedIndex = rnd.Next(questions.Length);
                     // Setting the index fires cbBoxGrade_SelectedIndexChanged, which narrows the
                     // classes loaded just above to that grade. Index 2 needs at least three
                     // grades, or it throws into the catch below.

@@ -522,7 +522,7 @@ namespace EvaluateExe
 
 		private bool WriteInfoIntoFile(int num,DataTable selectTable)
 		{
-			bool i=true;
+			bool result=true;
 
 			try
 			{
@@ -557,7 +557,7 @@ namespace EvaluateExe
                     upload = null;
                     if (sign == 1)
                     {
-                        i = true;
+                        result = true;
                     }
                     else
                     {
@@ -572,7 +572,7 @@ namespace EvaluateExe
 				// message for a WebException; every exception then reaches PingSuccessReceive.
 				throw(ex);
 			}
-			return i;
+			return result;
 		}
 
 		private void PingSuccessImport(object sender, PingCompletedEventArgs e)
@@ -596,24 +596,24 @@ namespace EvaluateExe
 
 					this.openFileDialog1.Filter = "压缩文件|*.zip";
 					this.openFileDialog1.ShowDialog();
-					string filePath1 = this.openFileDialog1.FileName;
-					filePath1 = filePath1.Replace(Path.DirectorySeparatorChar, '\\');
+					string zipFilePath = this.openFileDialog1.FileName;
+					zipFilePath = zipFilePath.Replace(Path.DirectorySeparatorChar, '\\');
 					// FileName is cleared before the dialog opens, so a cancelled dialog gives an
 					// empty string and returns here.
-					if(filePath1.Length < 2)
+					if(zipFilePath.Length < 2)
 					{
 						return;
 					}
 
 					string folderName = "";
-					int fileStartPos = filePath1.LastIndexOf("\\") + 1;
+					int fileStartPos = zipFilePath.LastIndexOf("\\") + 1;
 					// Drops ".zip" from the chosen file name, so "D:\\x\\tom.zip" unzips into
 					// temp\\tom\\.
-					folderName = filePath1.Substring(fileStartPos, filePath1.Length - fileStartPos - 4);
+					folderName = zipFilePath.Substring(fileStartPos, zipFilePath.Length - fileStartPos - 4);
 
 					string newFilePath = Application.StartupPath + "\\temp\\" + folderName + "\\";
 					Zip zip = new Zip();
-					zip.UnZip(filePath1,newFilePath); 
+					zip.UnZip(zipFilePath,newFilePath); 
 					zip = null;
 					// Only archives that contain record.txt at the top level are accepted.
 					if(!File.Exists(newFilePath + "record.txt"))
@@ -648,7 +648,7 @@ namespace EvaluateExe
 						// ReadAllResult returns 1 on success, -1 when the network is down and -2
 						// when the upload fails. 0 or any other value is reported as a missing
 						// required file.
-						success = u.ReadAllResult(Application.StartupPath + "\\temp\\" + folderName + "\\record.txt",num,filePath1);
+						success = u.ReadAllResult(Application.StartupPath + "\\temp\\" + folderName + "\\record.txt",num,zipFilePath);
 						
 						if(success == 1)
 						{ 

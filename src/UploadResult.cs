@@ -207,11 +207,11 @@ namespace EvaluateExe
             string zipfileSaveUrl = "";
             try
             {
-                string rootAddress;
+                string fileName;
                 UploadFile uploadclass = new UploadFile();
                 uploadclass.UpFile(_zipFileName, studentid);
-                rootAddress = _zipFileName.Substring(_zipFileName.LastIndexOf("\\") + 1);
-                zipfileSaveUrl = studentid + "\\" + rootAddress;
+                fileName = _zipFileName.Substring(_zipFileName.LastIndexOf("\\") + 1);
+                zipfileSaveUrl = studentid + "\\" + fileName;
             }
             catch (Exception ex)
             {
