@@ -1,5 +1,5 @@
 // Stand-in for the evaluation web server, which can't be had: the three SOAP services
-// EvaluateDataService, UnitInfo and Upload of ../../shared/SERVICE.md on http://localhost:18080.
+// EvaluateDataService, UnitInfo and Upload that the program's proxies call, on http://localhost:18080.
 // The tables live in memory, loaded at each start from seed.xml; uploaded files go to a new
 // temporary folder. Every answer is computed from those tables and files.
 using System.Data;
