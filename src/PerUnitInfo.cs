@@ -796,7 +796,7 @@ namespace EvaluateExe
             }
         }
 
-        #region public void RemovePartColumns()
+        #region RemovePartColumns
         public DataTable RemovePartColumns()
         {
             // Works on a copy so selectTable keeps the hidden columns the grid clicks still need.
